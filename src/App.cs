@@ -1,0 +1,8 @@
+using System.Windows;
+
+namespace Reports
+{
+    public partial class App : Application
+    {
+    }
+}
