@@ -13,7 +13,6 @@ using Path = System.IO.Path;
 using System.Data.SqlClient;
 using System.Windows.Markup;
 using System.Windows.Documents;
-using static Reports.ReportingProm;
 using static Reports.TreeViewModel;
 using System.Windows.Controls.Primitives;
 

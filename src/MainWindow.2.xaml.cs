@@ -31,7 +31,6 @@ namespace Reports
         private List<String> colNames;
         private List<Parameter> ParametersListList;
         public ReportsList currentReport;
-        public int currentSelectedDirectoryID;
 
 
         //creation of hierarchial tree, connecting to Directories
@@ -307,8 +306,6 @@ namespace Reports
         /// Colours are picked by index, and some brushes occur more than once.
         /// </summary>
         public Brush[] DataBrushes = { Brushes.Blue, Brushes.Red, Brushes.Green, Brushes.Orange, Brushes.BlueViolet, Brushes.Brown, Brushes.DarkBlue, Brushes.DeepPink, Brushes.DarkCyan, Brushes.DarkGreen, Brushes.Azure, Brushes.DarkTurquoise, Brushes.Aqua, Brushes.Coral, Brushes.CornflowerBlue, Brushes.Cornsilk, Brushes.Crimson, Brushes.Yellow, Brushes.DarkGoldenrod, Brushes.DarkMagenta, Brushes.DarkOliveGreen, Brushes.DarkOrchid, Brushes.DarkSalmon, Brushes.DarkSlateGray, Brushes.Firebrick, Brushes.YellowGreen, Brushes.Tomato, Brushes.Thistle, Brushes.AliceBlue, Brushes.Aquamarine, Brushes.Beige, Brushes.Bisque, Brushes.BlanchedAlmond, Brushes.Brown, Brushes.BurlyWood, Brushes.CadetBlue, Brushes.Chartreuse, Brushes.Coral, Brushes.DarkSeaGreen, Brushes.DeepPink, Brushes.DeepSkyBlue, Brushes.Firebrick };
-        public GeometryDrawing DataEllipse = null;
-        public GeometryDrawing DataLabel = null;
 
         private GeometryDrawing CreatePathGeometry(Brush brush, Point startPoint, Point arcPoint, bool isLargeArc)
         {

@@ -35,28 +35,16 @@ namespace Reports
                     PropertyChanged(this, new PropertyChangedEventArgs("IsInEditMode"));
             }
         }
-        private List<MIVOLIX_Hierarchy> MIVOLIX_Hierarchy_List;
-        private List<NodeViewModel> nodesList;
-        private List<UnionDirRepLists> unionDirRepListsInDirectory;
-        private List<ReportsList> ReportListInMemory;
         /// <summary>
         /// Zero is the starting value before any directory is selected or displayed.
         /// </summary>
         private int currentSelectedDirectoryID = 0;
         private int currentDispayedDirectoryID = 0;
         private string currentDispayedDirectoryName = "";
-        private DataTable _dt;
-        public List<String> colNames;
-        private List<Parameter> ParametersListList;
-        private ReportsList currentReport;
-        private TreeViewModel MyTreeModel;
         private bool inputOrReport = false;
         private bool inputOrParam = false;
         private bool inputOrGroup = false;
-        public List<CheckedListItem> SubtotalsAttribut;
         private string ChartType;
-        private PointCollection[] DataPoints;
-        private Brush[] DataBrushes;
         private Ellipse DataEllipse;
         private Label DataLabel;
         /// <summary>
@@ -72,7 +60,5 @@ namespace Reports
         /// Zero means no report has been picked for pasting yet.
         /// </summary>
         private long selectedReportIDToPaste = 0;
-        ObservableCollection<CheckedListItem> filtersItems;
-        private List<tempFilters> tempFiltersList;
     }
 }
