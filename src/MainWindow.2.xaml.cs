@@ -39,6 +39,8 @@ namespace Reports
         public MainWindow()
         {
             isInEditMode = true;
+            // Export writes code page 1254, which .NET serves only through this provider.
+            System.Text.Encoding.RegisterProvider(System.Text.CodePagesEncodingProvider.Instance);
             nodesList = new List<NodeViewModel>();
             unionDirRepListsInDirectory = new List<UnionDirRepLists>();
             ReportListInMemory = new List<ReportsList>();
@@ -267,6 +269,7 @@ namespace Reports
                 MIVOLIX_contentOfDirectory.ItemsSource = unionDirRepListsInDirectory.FindAll(gNode => gNode.ParentID == 1);
                 // Must match the directory whose contents were just bound.
                 currentSelectedDirectoryID = 1;
+                currentDispayedDirectoryID = 1;
 
 
                 //the most important, here we enhance the data from DB. so we give back a visual of all , and name of the directory

@@ -365,6 +365,14 @@ namespace Reports
                 ReportDatabaseTxtBox.Text = SelectedReport.Database;
                 ReportUserTxtBox.Text = SelectedReport.User;
                 ReportPassswordTxtBox.Password = SelectedReport.Password;
+                currentReport.Id = SelectedReport.Id;
+                currentReport.ReportName = SelectedReport.ReportName;
+                currentReport.Description = SelectedReport.Description;
+                currentReport.DataSet = SelectedReport.DataSet;
+                currentReport.Server = SelectedReport.Server;
+                currentReport.Database = SelectedReport.Database;
+                currentReport.User = SelectedReport.User;
+                currentReport.Password = SelectedReport.Password;
                 //parameters
                 ReportQueryEntities2 credentialRER = new ReportQueryEntities2();
                 int IdReport = SelectedReport.Id;
@@ -615,7 +623,7 @@ namespace Reports
 
 
                     //second part - backup of paraametrs connected to this report
-                    foreach (Parameter c in ReportQuerry1.Parameters.Where(s => s.IDReport == currentReport.Id).ToList())
+                    foreach (Parameter c in ReportQuerry1.Parameters.Where(s => s.IDReport == selIndex).ToList())
                     {
                         c.IDReport = original.Id;
                         ReportQuerry1.Parameters.Add(c);

@@ -37,6 +37,11 @@ namespace Reports
             // a repeated call would otherwise stack charts on top of each other.
             canGraph.Children.Clear();
             canGraph.UpdateLayout();
+            // The point marker and its label went with the cleared canvas, so the next click
+            // makes them anew, and only the series drawn now can be found under the mouse.
+            DataEllipse = null;
+            DataLabel = null;
+            Array.Clear(DataPoints, 0, DataPoints.Length);
 
             canLabeling.Children.Clear();
             canLabeling.UpdateLayout();
@@ -464,6 +469,7 @@ namespace Reports
 
                                 pol.Points = col;
                                 canGraph.Children.Add(pol);
+                                if (ser < DataPoints.Length) DataPoints[ser] = col;
                                 Console.WriteLine("08042017 kolory " + DataBrushes[ser].ToString());
                             }
 
@@ -1674,6 +1680,7 @@ namespace Reports
                                 pol.Stroke = DataBrushes[ser];
                                 pol.Points = col;
                                 canGraph.Children.Add(pol);
+                                if (ser < DataPoints.Length) DataPoints[ser] = col;
 
 
 

@@ -191,8 +191,17 @@ namespace Reports
                 canGraph.Cursor = Cursors.UpArrow;
         }
 
+        // Finds the first plotted point within 4 pixels of the location.
         private void FindDataPoint(Point location, out int data_set, out int point_number)
         {
+            for (data_set = 0; data_set < DataPoints.Length; data_set++)
+            {
+                if (DataPoints[data_set] == null) continue;
+                for (point_number = 0; point_number < DataPoints[data_set].Count; point_number++)
+                {
+                    if ((DataPoints[data_set][point_number] - location).Length <= 4) return;
+                }
+            }
             data_set = -1;
             point_number = -1;
         }
@@ -415,10 +424,10 @@ namespace Reports
         private void ExpandAllDirTree_Click(object sender, RoutedEventArgs e)
         {
             Int64 selectedID = Convert.ToInt64(MIVOLIX_catalogHierarchy.SelectedValue);
-            NodeViewModel o = MyTreeModel.Items.First(delegate(NodeViewModel i) { return i.Id > 1; });
+            NodeViewModel o = MyTreeModel.Items.First(delegate(NodeViewModel i) { return i.Id > 0; });
             o.Children.Clear();
             MIVOLIX_Hierarchy_List.Clear();
-            nodesList.First(delegate(NodeViewModel gNode) { return gNode.Id > 1; }).Children.Clear();
+            nodesList.First(delegate(NodeViewModel gNode) { return gNode.Id > 0; }).Children.Clear();
             nodesList.Clear();
 
             using (ReportQueryEntities2 c = new ReportQueryEntities2())
@@ -622,6 +631,7 @@ namespace Reports
                     unionDirRepListsInDirectory.Add(new UnionDirRepLists("1" + itemReportsList.Id.ToString(), 1, itemReportsList.Id, itemReportsList.ReportName, itemReportsList.Property, itemReportsList.Description, Convert.ToInt16(itemReportsList.IdGroupOfReports)));
                 }
 
+                MIVOLIX_contentOfDirectory.ItemsSource = unionDirRepListsInDirectory.FindAll(gNode => gNode.ParentID == parentID);
                 MIVOLIX_contentOfDirectory.UpdateLayout();
            }
         }

@@ -397,13 +397,10 @@ namespace Reports
             // is null and the assignment below throws.
             var IdEdited = this.nodesList.Find(gNode => gNode.Edit);
 
-            var myStr = sender.ToString();
+            var myStr = ((TextBox)sender).Text;
 
-            IdEdited.Name = myStr.Substring(32);
+            IdEdited.Name = myStr;
             
-            // Substring(32) assumes sender.ToString() is a fixed 32-character type prefix followed
-            // by the edited text; if the prefix length differs, the saved name is cut wrongly or
-            // the call throws.
             IdEdited.Edit = false;
             //update db
 
@@ -412,11 +409,11 @@ namespace Reports
                 // The database row is updated first and the in-memory MIVOLIX_Hierarchy_List entry
                 // second, so both views show the new name; Find returns null if the row was
                 // removed meanwhile, which throws here.
-                context.MIVOLIX_Hierarchy_List.Find(IdEdited.Id).Gname = myStr.Substring(32);
+                context.MIVOLIX_Hierarchy_List.Find(IdEdited.Id).Gname = myStr;
                 context.SaveChanges();
                 if (this.MIVOLIX_Hierarchy_List.Where(x => x.Gid == IdEdited.Id).Count()>0)
                 {
-                    this.MIVOLIX_Hierarchy_List.Find(x => x.Gid == IdEdited.Id).Gname = myStr.Substring(32);
+                    this.MIVOLIX_Hierarchy_List.Find(x => x.Gid == IdEdited.Id).Gname = myStr;
                 }
             }
 
@@ -458,19 +455,20 @@ namespace Reports
 
         private void GotoParentDirectory_Click(object sender, RoutedEventArgs e)
         {
-            // The parent's contents are listed before the parent Id is moved up one level.
+            // The parent's contents are listed and become the displayed folder before the parent
+            // Id is moved up one level.
             this.MIVOLIX_contentOfDirectory.ItemsSource
                 = this.unionDirRepListsInDirectory.FindAll(gP =>
                                     gP.ParentID == currentSelectedDirectoryID);
-            // At the top folder there is no matching row, First throws, and the message is shown
-            // while the listing stays as it is.
+            // Above the top folder there is no matching row, First throws, and the message is
+            // shown.
             try
             {
-                currentSelectedDirectoryID = Convert.ToInt16(MIVOLIX_Hierarchy_List.Where
-                                                (gNode => gNode.Gid == currentSelectedDirectoryID).First().GparentId);
                 currentDispayedDirectoryID = currentSelectedDirectoryID;
                 currentDispayedDirectoryName = MIVOLIX_Hierarchy_List.Where
                                                 (gNode => gNode.Gid == currentSelectedDirectoryID).First().Gname;
+                currentSelectedDirectoryID = Convert.ToInt16(MIVOLIX_Hierarchy_List.Where
+                                                (gNode => gNode.Gid == currentSelectedDirectoryID).First().GparentId);
 
             }
             catch (Exception ex)

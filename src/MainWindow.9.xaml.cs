@@ -173,7 +173,10 @@ namespace Reports
         private void treeView_KeyDown(object sender, KeyEventArgs e)
         {
             if (e.Key == Key.F2)
+            {
                 IsInEditMode = true;
+                ChangeName_Click(sender, e);
+            }
         }
 
         private void textBlockHeaderSelected_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)
@@ -184,6 +187,7 @@ namespace Reports
             if (FindTreeItem(e.OriginalSource as DependencyObject).IsSelected==true)
             {
                 IsInEditMode = true;
+                ChangeName_Click(sender, e);
                 e.Handled = true;
             }
            
@@ -208,12 +212,14 @@ namespace Reports
             ConnectionStringSettings consec =
                        ConfigurationManager.ConnectionStrings[1];
 
-            // Loaded configuration elements are read-only. Clearing the private "_bReadOnly" flag
-            // lets the ConnectionString setter run without throwing.
+            // Loaded configuration elements are read-only. Clearing the private "_readOnly" flag
+            // lets the ConnectionString setter run without throwing, so new contexts use the new
+            // text at once.
             FieldInfo fi = typeof(ConfigurationElement).GetField(
-          "_bReadOnly", BindingFlags.Instance | BindingFlags.NonPublic);
+          "_readOnly", BindingFlags.Instance | BindingFlags.NonPublic);
             fi.SetValue(consec, false);
             consec.ConnectionString = ConnectionString.Text;
+            conSec.ConnectionStrings[consec.Name].ConnectionString = ConnectionString.Text;
 
             // Modified mode writes only the changed settings back to the executable's config file.
             conf.Save(ConfigurationSaveMode.Modified);

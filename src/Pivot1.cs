@@ -338,7 +338,7 @@ namespace Reports
             if (j == 0)
             {
                 dOpre1 = row.Row.ItemArray[0].ToString();
-                dO1 = int.Parse(dOpre1.Replace("|", ""));
+                dO1 = int.Parse(dOpre1.Replace("|", "0"));
                 Console.WriteLine("idndex kolumny gdzie nie formatować jak subtotal --- "+dOpre1);
             }
             j++;
