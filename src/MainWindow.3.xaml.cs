@@ -70,7 +70,7 @@ namespace Reports
 
                             if (p.ParameterType == "Text")
                             {
-                                myCommand.Parameters.Add(p.ParameterName, SqlDbType.Text);
+                                myCommand.Parameters.Add(p.ParameterName, SqlDbType.NVarChar);
                             }
                             else
                                 if (p.ParameterType == "Decimal")
@@ -389,22 +389,29 @@ namespace Reports
 
                 //start checking of credentials
                 string myConnectionString;
-                // This connection always uses the stored User ID and Password, whatever the
-                // integrated authentication setting is.
                 myConnectionString = "Data Source=" + SelectedReport.Server + ";" +
                     "Initial Catalog=" + SelectedReport.Database + ";" +
                     "Persist Security Info=True;" +
                     "User ID=" + SelectedReport.User + ";" +
                     "Password=" + SelectedReport.Password;
+                // A report saved with integrated authentication connects with it, as in OpenReport.
+                if (SelectedReport.IntegratedWindowsAuthentication == true)
+                    myConnectionString = "Data Source=" + SelectedReport.Server + ";" +
+                        "Initial Catalog=" + SelectedReport.Database + ";" +
+                        "Persist Security Info=True;" +
+                        "Integrated Security=True";
                 string myQuery;
                 myQuery = SelectedReport.DataSet + ";";
                 int pricePoint = 5;
                 using (SqlConnection myConnection = new SqlConnection(myConnectionString))
                 {
                     SqlCommand myCommand = new SqlCommand(myQuery, myConnection);
-                    // None of the report's own parameters are added here; only @pricePoint is. A
-                    // query that needs other parameters fails on open and shows its message.
+                    // The report's own parameters are added after @pricePoint, with their values.
                     myCommand.Parameters.AddWithValue("@pricePoint", pricePoint);
+                    foreach (Parameter p in credentialRER.Parameters.Where(s => s.IDReport == IdReport).ToList())
+                    {
+                        myCommand.Parameters.AddWithValue(p.ParameterName, p.ParameterValue);
+                    }
                     bool dataLoaded = true;
                     try
                     {
@@ -652,7 +659,7 @@ namespace Reports
                     });
 
                     //don't change directory
-                    currentSelectedDirectoryID = Convert.ToInt16(original.IdGroupOfReports);
+                    currentSelectedDirectoryID = Convert.ToInt16(MIVOLIX_Hierarchy_List.First(gNode => gNode.Gid == original.IdGroupOfReports).GparentId);
                     currentDispayedDirectoryID = Convert.ToInt16(original.IdGroupOfReports);
 
                 }
@@ -730,7 +737,7 @@ namespace Reports
                         {
                             return gNode.ParentID == original.IdGroupOfReports;
                         });
-                        currentSelectedDirectoryID = Convert.ToInt16(original.IdGroupOfReports);
+                        currentSelectedDirectoryID = Convert.ToInt16(MIVOLIX_Hierarchy_List.First(gNode => gNode.Gid == original.IdGroupOfReports).GparentId);
                         currentDispayedDirectoryID = Convert.ToInt16(original.IdGroupOfReports);
 
                     }

@@ -798,12 +798,11 @@ namespace Reports
                 ReportParameterIDTxtBox.Text = ParameterTemp.IDReport.ToString();
                 ParameterId.Text = ParameterTemp.idParameter.ToString();
                 ParameterTypeComb.Text = ParameterTemp.ParameterType;
-                // The operator boxes are cleared, not loaded from the parameter.
-                BeforeOperatorTxtBox.Text = "";
-                InMiddleOperatorTxtBox.Text = "";
+                BeforeOperatorTxtBox.Text = ParameterTemp.BeforeOperator;
+                InMiddleOperatorTxtBox.Text = ParameterTemp.InMidOperator;
                 ParameterNameTxtBox.Text = ParameterTemp.ParameterName;
                 ParameterValueTxtBox.Text = ParameterTemp.ParameterValue;
-                AfterOperatorTxtBox.Text = "";
+                AfterOperatorTxtBox.Text = ParameterTemp.AfterOperator;
                 ParameterColumnTxtBox.Text = ParameterTemp.ParameterColumn;
             }
         }

@@ -416,8 +416,25 @@ namespace Reports
             }
             Console.WriteLine(MyTreeModel.Items.Count());                        
 
+            RefreshContentOfDirectory();
             MIVOLIX_contentOfDirectory.UpdateLayout();
             MIVOLIX_catalogHierarchy.UpdateLayout();
+        }
+
+        // The combined list is rebuilt from the folders and reports in memory and the displayed
+        // folder is listed again, so the pane shows what the tree holds.
+        private void RefreshContentOfDirectory()
+        {
+            unionDirRepListsInDirectory.Clear();
+            foreach (MIVOLIX_Hierarchy node in MIVOLIX_Hierarchy_List)
+            {
+                unionDirRepListsInDirectory.Add(new UnionDirRepLists("2" + node.Gid.ToString(), 2, node.Gid, node.Gname, null, null, node.GparentId));
+            }
+            foreach (ReportsList r in ReportListInMemory)
+            {
+                unionDirRepListsInDirectory.Add(new UnionDirRepLists("1" + r.Id.ToString(), 1, r.Id, r.ReportName, r.Property, r.Description, Convert.ToInt16(r.IdGroupOfReports)));
+            }
+            MIVOLIX_contentOfDirectory.ItemsSource = unionDirRepListsInDirectory.FindAll(gNode => gNode.ParentID == currentDispayedDirectoryID);
         }
 
 
@@ -579,6 +596,7 @@ namespace Reports
                     nodesList.Add(cloneRoot);
                     Console.WriteLine("expanded?" + nodesList.Find(gNode => gNode.Id == parentID).Expand + nodesList.Find(gNode => gNode.Id == parentID).Name);
                     cloneRoot = null;
+                    RefreshContentOfDirectory();
                 }
             }
             else

@@ -298,9 +298,7 @@ namespace Reports
                                 Expand = false,
                                 Children = new ObservableCollection<NodeViewModel>()
                             });
-                            // The new node is added under the original folder x.Gid, not under its
-                            // copied parent.
-                            nodesList.Find(gNode => gNode.Id == x.Gid).Children.Add(nodesList.Last());
+                            nodesList.Find(gNode => gNode.Id == x.NewGparentId).Children.Add(nodesList.Last());
                             System.Console.WriteLine("listNode " + x.Name);
                         }
                     } while (hasrows > 0);
@@ -329,6 +327,7 @@ namespace Reports
                     }
                 }
 
+                RefreshContentOfDirectory();
                 MIVOLIX_contentOfDirectory.UpdateLayout();
                 IfCut = false;
                 // 9999 marks that nothing is waiting to be pasted, so one copy or cut allows a
@@ -418,6 +417,7 @@ namespace Reports
             }
 
             System.Console.WriteLine("sender " + sender.GetType().Name + " " + IdEdited.Name );
+            RefreshContentOfDirectory();
 
             
             MIVOLIX_contentOfDirectory.UpdateLayout();
@@ -461,12 +461,12 @@ namespace Reports
                 = this.unionDirRepListsInDirectory.FindAll(gP =>
                                     gP.ParentID == currentSelectedDirectoryID);
             // Above the top folder there is no matching row, First throws, and the message is
-            // shown.
+            // shown while the displayed folder stays as it is.
             try
             {
-                currentDispayedDirectoryID = currentSelectedDirectoryID;
                 currentDispayedDirectoryName = MIVOLIX_Hierarchy_List.Where
                                                 (gNode => gNode.Gid == currentSelectedDirectoryID).First().Gname;
+                currentDispayedDirectoryID = currentSelectedDirectoryID;
                 currentSelectedDirectoryID = Convert.ToInt16(MIVOLIX_Hierarchy_List.Where
                                                 (gNode => gNode.Gid == currentSelectedDirectoryID).First().GparentId);
 
@@ -583,7 +583,7 @@ namespace Reports
                             columnOFOriginReport.IdGroupOfReports);
 
                 //przenioslem sie do current directory
-                currentSelectedDirectoryID = Convert.ToInt16(columnOFOriginReport.IdGroupOfReports);
+                currentSelectedDirectoryID = Convert.ToInt16(MIVOLIX_Hierarchy_List.First(gNode => gNode.Gid == columnOFOriginReport.IdGroupOfReports).GparentId);
                 currentDispayedDirectoryID = Convert.ToInt16(columnOFOriginReport.IdGroupOfReports);
                 PasteReport.Foreground = System.Windows.Media.Brushes.Gray;
 

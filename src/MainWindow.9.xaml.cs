@@ -242,13 +242,13 @@ namespace Reports
                         string filter = "1=1";
                         // Columns 1 to N, where N is the number of attributes, are taken as the
                         // row's key columns. Each adds an equality test, for example "1=1 and
-                        // Region= 'North'". "1=1" lets every term begin with " and ".
+                        // [Region]= 'North'". "1=1" lets every term begin with " and ".
                         for (int i = 1; i <= Attributes.Items.Cast<String>().ToArray().Count(); i++)
                         {
 
                             // Single quotes are doubled so that the cell text stays one string
                             // literal inside the RowFilter expression.
-                            filter += " and " + dglista.SelectedCells[i].Column.Header.ToString() + "= '" + (((dglista.Columns[i].GetCellContent(row) as TextBlock).Text)).Replace("'", "''") + "'";
+                            filter += " and [" + dglista.SelectedCells[i].Column.Header.ToString() + "]= '" + (((dglista.Columns[i].GetCellContent(row) as TextBlock).Text)).Replace("'", "''") + "'";
                         }
 
                         // The filter is applied to a copy so that _dt's own DefaultView keeps no
