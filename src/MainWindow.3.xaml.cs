@@ -265,10 +265,7 @@ namespace Reports
                                             Attributes.Items.Add(a.AttributeName);
                                             Attributes1.Items.Add(a.AttributeName);
                                             ChartTypeComb.Text = a.TypeOfChart;
-                                            // XaxeIsNumeric is only ever switched on here, so a
-                                            // value left checked from an earlier report stays
-                                            // checked.
-                                            if (a.XaxeNumeric == 1) XaxeIsNumeric.IsChecked = true;
+                                            XaxeIsNumeric.IsChecked = a.XaxeNumeric == 1;
                                             precisionX.Text = a.XaxeStep.ToString();
                                             precisionY.Text = a.YaxeStep.ToString();
                                         }
@@ -281,7 +278,7 @@ namespace Reports
                                         if (a.TypeOfChart != null)
                                         {
                                             ChartTypeComb.Text = a.TypeOfChart;
-                                            if (a.XaxeNumeric == 1) XaxeIsNumeric.IsChecked = true;
+                                            XaxeIsNumeric.IsChecked = a.XaxeNumeric == 1;
 
                                             precisionX.Text = a.XaxeStep.ToString();
                                             precisionY.Text = a.YaxeStep.ToString();

@@ -265,7 +265,7 @@ namespace Reports
                                             ValueX = m;
                                         }
 
-                                        if ((e >= 0) && (e < dv.ToTable().Columns.Count))
+                                        if ((e >= 0) && (e < seriesList.Length))
                                         {
                                             // The series lists are created only on row 3, the
                                             // first data row. Any other starting row would leave
@@ -369,10 +369,9 @@ namespace Reports
                                 {
                                     foreach (var seria in seriesList[ser])
                                     {
-                                        // Category labels and tick marks are drawn from series 1
-                                        // only. In the non-dimension branch, series 0 is used
-                                        // instead.
-                                        if (ser == 1)
+                                        // Category labels and tick marks are drawn from the first
+                                        // series, as in the non-dimension branch.
+                                        if (ser == 0)
                                         {
                                             // Categorical X position = index * sx / 20 * plot
                                             // width / ValueXmax + 80. With precision 1, sx / 20 is
@@ -507,9 +506,9 @@ namespace Reports
                                 foreach (var item2 in item.ItemArray)
                                 {
                                     // Cells are collected as in the line chart, except that the
-                                    // series index w is reset on every row. Here there is no check
-                                    // against the column count.
-                                    if (e > 1 && (RowListChart.IndexOf(item) < RowListChart.Count() - 1) && (RowListChart.IndexOf(item) > 2))
+                                    // series index w is reset on every row. Cells past the last
+                                    // series slot, the totals, are left out.
+                                    if (e > 1 && (w < seriesList.Length) && (RowListChart.IndexOf(item) < RowListChart.Count() - 1) && (RowListChart.IndexOf(item) > 2))
                                     {
 
                                         double ValueX;
@@ -636,7 +635,7 @@ namespace Reports
                                 {
                                     foreach (var seria in seriesList[rr])
                                     {
-                                        if (rr == 1)
+                                        if (rr == 0)
                                         {
                                             DrawText(canGraph, seria.getLabelX().ToString(),
                                             new Point(((seria.getX()) * sx / 20 * ((xanchorr) - (xanchorl) - 40) / ValueXmax) + xanchorl + 40, yanchort - 5),
@@ -748,7 +747,7 @@ namespace Reports
                                     if (e > 1 && (RowListChart.IndexOf(item) < RowListChart.Count() - 1) && (RowListChart.IndexOf(item) > 2))
                                     {
 
-                                        if ((w >= 0) && (w < dv.ToTable().Columns.Count))
+                                        if ((w >= 0) && (w < seriesList.Length))
                                         {
                                             if (RowListChart.IndexOf(item) == 3)
                                             {
@@ -857,7 +856,8 @@ namespace Reports
                                 myGrid.Children.Add(img);
 
                                 // This chain also sets the window's own Width and Height, to 250
-                                // px for full size or 125 px for half size. The rest of the pie
+                                // px for full size or 125 px for half size; the window opens
+                                // maximized, so only its restore size changes. The rest of the pie
                                 // code uses this.Width and this.Height as the pie size.
                                 myGrid.Height = this.Height = myGrid.Width = this.Width = this.Height = (250) / (scaleX);
 

@@ -426,9 +426,9 @@ namespace Reports
             foreach (string ColumnField in ColumnFields)
             {
                 //odszukanie indexów wykorzystywanyh kolumny i dodanie ich do odpowiedniej tablicy
-                order[orderFileAddIndex] = _preSourceTable.Columns.IndexOf(ColumnFields[orderFileAddIndex]);
+                orderFile[orderFileAddIndex] = _preSourceTable.Columns.IndexOf(ColumnFields[orderFileAddIndex]);
 
-                incOrder++;
+                orderFileAddIndex++;
             }
 
 
@@ -445,11 +445,11 @@ namespace Reports
             Console.WriteLine(x + teststs.ToString());
 
             //poniżej działa odwrotnie 
-            for (int i = order.Count() - 1; i >= 0; i--)
+            for (int i = orderFile.Count() - 1; i >= 0; i--)
             {
 
                 tablx = (from c in tablx
-                         orderby c[order[i]]
+                         orderby c[orderFile[i]]
                          select c).ToList();
 
             }
