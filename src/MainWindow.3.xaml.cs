@@ -532,6 +532,7 @@ namespace Reports
                             ReportUserTxtBox.Text = SelectedReport.User;
                             ReportPassswordTxtBox.Password = SelectedReport.Password;
                             // The group text uses the same "Id. Name" form as for a new report.
+                            GroupOfReportsComb.Text = "";
                             GroupOfReportsCombTextBox.Text = SelectedReport.IdGroupOfReports.ToString() + ". " + SelectedReport.GroupOfReports;
                             if (SelectedReport.Property == "Chart")
                             {

@@ -211,6 +211,7 @@ namespace Reports
         {
              if (GroupOfReportsListCheck.IsChecked)
              {
+                 GroupsOfReportsList.ItemsSource = new ReportQueryEntities2().MIVOLIX_Hierarchy_List.ToList();
                  GroupingOfReports.Visibility = Visibility.Visible;
                  GroupingOfReports.IsSelected = true;
              }
@@ -443,6 +444,7 @@ namespace Reports
             Int64 selectedID = Convert.ToInt64(MIVOLIX_catalogHierarchy.SelectedValue);
             NodeViewModel o = MyTreeModel.Items.First(delegate(NodeViewModel i) { return i.Id > 0; });
             o.Children.Clear();
+            o.Expand = true;
             MIVOLIX_Hierarchy_List.Clear();
             nodesList.First(delegate(NodeViewModel gNode) { return gNode.Id > 0; }).Children.Clear();
             nodesList.Clear();

@@ -392,9 +392,8 @@ namespace Reports
 
         private void editableTextBoxHeader_LostFocus(object sender, RoutedEventArgs e)
         {
-            // Exactly one node is expected to have Edit set while renaming; if none does, IdEdited
-            // is null and the assignment below throws.
-            var IdEdited = this.nodesList.Find(gNode => gNode.Edit);
+            // The name is saved to the node behind the text box that lost focus.
+            var IdEdited = (NodeViewModel)((TextBox)sender).DataContext;
 
             var myStr = ((TextBox)sender).Text;
 
