@@ -531,8 +531,8 @@ namespace Reports
                             ReportDatabaseTxtBox.Text = SelectedReport.Database;
                             ReportUserTxtBox.Text = SelectedReport.User;
                             ReportPassswordTxtBox.Password = SelectedReport.Password;
-                            // The group text uses the same "Id. Name" form as for a new report.
                             GroupOfReportsComb.Text = "";
+                            // The group text uses the same "Id. Name" form as for a new report.
                             GroupOfReportsCombTextBox.Text = SelectedReport.IdGroupOfReports.ToString() + ". " + SelectedReport.GroupOfReports;
                             if (SelectedReport.Property == "Chart")
                             {
