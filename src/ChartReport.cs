@@ -150,9 +150,8 @@ namespace Reports
                             }
                             else
                             {
-                                // A group break writes the finished subtotal row before the
-                                // current detail row, because the detail row is only added after
-                                // the column loop.
+                                // A group break writes the finished subtotal row; the current
+                                // detail row itself is never added, as in Report.
                                 NewSource.Rows.Add();
                                 DataRow NoNameDataRow = NewSource.Rows[NewSource.Rows.Count - 1];
                                 if (minColumn == null)
@@ -225,9 +224,7 @@ namespace Reports
                     //Up 2 level of noname
                     foreach (string column in ColumnFields.Reverse())
                     {
-                        // Contains tests substrings, so a grouping column whose name contains any
-                        // data field name gets no closing subtotal.
-                        if (column.ToString() != "Format" && DataField.All(s => !column.ToString().Contains(s)))
+                        if (column.ToString() != "Format" && DataField.All(s => column.ToString() != s))
                         {
                             try
                             {
@@ -288,14 +285,16 @@ namespace Reports
             }
 
 
-            // Throws if no row has Format "0", which is the case when no row reached a subtotal
-            // for the last grouping column.
-            DataRow target = NewSource.Select("Format like '0'").First();
+            // No row has Format "0" when the source has no rows.
+            DataRow target = NewSource.Select("Format like '0'").FirstOrDefault();
             int row_index = NewSource.Rows.IndexOf(target);
-            DataRow result = NewSource.Rows[row_index];
-            // Only the first "0" row gets the marker "010" followed by the number of grouping
-            // columns minus data fields, e.g. 3 columns and 1 data field give "0102".
-            result[0] = "0" + ((10).ToString()) + (ColumnFields.Count() - DataField.Count()).ToString();
+            if (target != null)
+            {
+                DataRow result = NewSource.Rows[row_index];
+                // Only the first "0" row gets the marker "010" followed by the number of grouping
+                // columns minus data fields, e.g. 3 columns and 1 data field give "0102".
+                result[0] = "0" + ((10).ToString()) + (ColumnFields.Count() - DataField.Count()).ToString();
+            }
 
             return NewSource;
 

@@ -98,12 +98,11 @@ namespace Reports
 										if (prewField == ColumnField) lastFieldFound = true;
 										if (listForSum.Exists(ForSum => ForSum.Column1 == actualField.ToString()))
 										{
-											// Reads the source cell without a null check, so a
-											// null in a later grouping column throws here.
-											if (lastFieldFound && (listForSum.First(ForSum => ForSum.Column1 == actualField.ToString()).Column2 != _SourceRow.Field<object>(_SourceTable.Columns.IndexOf(actualField)).ToString()))
+											// A null cell compares as "0", the form stored above.
+											if (lastFieldFound && (listForSum.First(ForSum => ForSum.Column1 == actualField.ToString()).Column2 != (_SourceRow.Field<object>(_SourceTable.Columns.IndexOf(actualField)) ?? "0").ToString()))
 											{
 												suma = false;
-												Console.WriteLine(suma + "SUBTOTAL PRZYPADEK GDZIE następna kolumna nie jest równa poprzednikowi" + ColumnField + " następna" + actualField + "   " + listForSum.First(ForSum => ForSum.Column1 == actualField.ToString()).Column2 + "  -- " + _SourceRow.Field<object>(_SourceTable.Columns.IndexOf(actualField)).ToString());
+												Console.WriteLine(suma + "SUBTOTAL PRZYPADEK GDZIE następna kolumna nie jest równa poprzednikowi" + ColumnField + " następna" + actualField + "   " + listForSum.First(ForSum => ForSum.Column1 == actualField.ToString()).Column2 + "  -- " + (_SourceRow.Field<object>(_SourceTable.Columns.IndexOf(actualField)) ?? "0").ToString());
 											}
 										}
 
@@ -217,9 +216,7 @@ namespace Reports
                     foreach (string ColumnField in ColumnFields.Reverse())
                     {
 
-                        // Here a column is skipped when its name contains any data-field name as a
-                        // substring, which is looser than the exact match used above.
-                        if (ColumnField.ToString() != "Format" && (DataField.All(s => !ColumnField.ToString().Contains(s))))
+                        if (ColumnField.ToString() != "Format" && (DataField.All(s => ColumnField.ToString() != s)))
                         {
                             try
                             {
@@ -262,7 +259,7 @@ namespace Reports
                     int count = 0;
                     foreach (string df in DataField)
                     {
-                        _GrandTotalRow[df] = listForGrandTotals.First(ForGrandTotals => ForGrandTotals.Column1 == df).Column2;
+                        _GrandTotalRow[df] = listForGrandTotals.Where(ForGrandTotals => ForGrandTotals.Column1 == df).Sum(ForGrandTotals => ForGrandTotals.Column2);
                         count++;
                     }
 
@@ -270,13 +267,12 @@ namespace Reports
 
             }
 
-            // Throws InvalidOperationException when no row has Format "0", for example when every
-            // source row is a separator.
-            DataRow maxFormatRow = _ReportTable.Select("Format like '0'").First();
+            // No row has Format "0" when every source row is a separator, or there are none.
+            DataRow maxFormatRow = _ReportTable.Select("Format like '0'").FirstOrDefault();
             int maxRowIndex = (_ReportTable.Rows.IndexOf(maxFormatRow));
             // Marks the first Format "0" row. Example: with 5 column fields and 2 data fields the
             // value is "0" + "10" + "3" = "0103".
-            _ReportTable.Rows[maxRowIndex][0] = ("0" + 10.ToString() + (ColumnFields.Count() - DataField.Count()).ToString());
+            if (maxFormatRow != null) _ReportTable.Rows[maxRowIndex][0] = ("0" + 10.ToString() + (ColumnFields.Count() - DataField.Count()).ToString());
             List<DataRow> _SourceListRow_arranged = _ReportTable.DefaultView.ToTable().AsEnumerable().ToList();
             foreach (DataRow _SourceRow in _SourceListRow_arranged)
             {

@@ -129,7 +129,7 @@ namespace Reports
                                             startCheck = true;
                                         if (foo1ComparingList.Exists(foo1 => foo1.Column1 == now.ToString()))
                                         {
-                                            if (startCheck && foo1ComparingList.First(foo1 => foo1.Column1 == now.ToString()).Column2 != row.Field<object>(_SourceTable.Columns.IndexOf(now)).ToString())
+                                            if (startCheck && foo1ComparingList.First(foo1 => foo1.Column1 == now.ToString()).Column2 != (row.Field<object>(_SourceTable.Columns.IndexOf(now)) ?? "0").ToString())
                                             {
                                                 same = false;
                                             }
@@ -242,7 +242,7 @@ namespace Reports
                 {
                     foreach (string header in ColumnFields.Reverse())
                     {
-                        if (header.ToString() != "Format" && DataField.All(s => !header.ToString().Contains(s)))
+                        if (header.ToString() != "Format" && DataField.All(s => header.ToString() != s))
                         {
                             // Levels that never got an entry in foo1ComparingList make First
                             // throw; the catch skips that subtotal so the grand total is still
@@ -298,18 +298,21 @@ namespace Reports
                     //wyswietlanie wartości w poszczególnych komórkach datagrid'a
                     foreach (string datafield in DataField)
                     {
-                        finalRowx[datafield] = foo2ComparingListSubtotals.First(foo2 => foo2.Column1 == datafield).Column2;
+                        finalRowx[datafield] = foo2ComparingListSubtotals.Where(foo2 => foo2.Column1 == datafield).Sum(foo2 => foo2.Column2);
                         k++;
                     }
                 }
             }
             // The first row with Format "0" has its Format changed to "010" followed by the number
             // of grouping columns minus data fields; NumberConverter and ColumnIndexConverter read
-            // this "010" prefix. First throws if no row has Format "0".
-            var i1 = final.Select("Format like '0'").First();
+            // this "010" prefix. Without data records no row has Format "0".
+            var i1 = final.Select("Format like '0'").FirstOrDefault();
             var i2 = final.Rows.IndexOf(i1);
-            var rowToChange = final.Rows[i2];
-            rowToChange[0] = "0" + "10"+(ColumnFields.Count()- DataField.Count()).ToString();
+            if (i1 != null)
+            {
+                var rowToChange = final.Rows[i2];
+                rowToChange[0] = "0" + "10"+(ColumnFields.Count()- DataField.Count()).ToString();
+            }
 
             return final;
         }

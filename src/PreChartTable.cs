@@ -358,10 +358,11 @@ namespace Reports
 
             // This reads the first combination list, which comes right after the
             // ColumnFields.Count() fixed-field lists. Column "i" receives the name of the i-th
-            // dimension.
+            // dimension, where there is such a column.
             foreach (ChartwymiarkolumnWartosc prekombinacja in prekombinacjawymiarow[ColumnFields.Count()])
             {
-                woody2[wymiar.ToString()] = prekombinacja.KolumnaWymiar;
+                if (targetRecordForGrid.Columns.Contains(wymiar.ToString()))
+                    woody2[wymiar.ToString()] = prekombinacja.KolumnaWymiar;
 
                 Console.WriteLine("wymiaryIndex:  " + wymiar.ToString());
                 wymiar++;

@@ -79,8 +79,8 @@ namespace Reports
                         foreach (string ColumnField in ColumnFields.Reverse())
                         {
                             // A null cell becomes "", so the value keeps the same form as the sort
-                            // key.
-                            string format = (SourceRow.Field<object>(Report_SourceTable.Columns.IndexOf(ColumnField)) ?? "").ToString();
+                            // key; a null data field counts as "0".
+                            string format = (SourceRow.Field<object>(Report_SourceTable.Columns.IndexOf(ColumnField)) ?? (Array.Exists(DataField, element => element == ColumnField) ? "0" : "")).ToString();
                             reportRow[ColumnField] = format;
                             if (Array.Exists(DataField, element => element == ColumnField)) //jeżeli element kolumny raportu jest w liście do sumowania
                             {
@@ -209,9 +209,7 @@ namespace Reports
                             {
 
 
-                                // The exclusion uses a substring match, so a grouping column whose
-                                // name contains a data-field name gets no final subtotal.
-                                if (ColumnField.ToString() != "Format" && (DataField.All(s => !ColumnField.ToString().Contains(s))))
+                                if (ColumnField.ToString() != "Format" && (DataField.All(s => ColumnField.ToString() != s)))
                                 {
                                     try
                                     {
@@ -260,12 +258,12 @@ namespace Reports
                         }
                     }
 
-                // Throws on an empty source, because no row then has Format "0".
-                DataRow maxFormatRow = ReportTable.Select("Format like '0'").First();
+                // An empty source has no row with Format "0" and is returned without rows.
+                DataRow maxFormatRow = ReportTable.Select("Format like '0'").FirstOrDefault();
                 int maxRowIndex = (ReportTable.Rows.IndexOf(maxFormatRow));
                 // Overwrites the Format of the first "0" row. Example: 4 column fields and 1 data
                 // field give "0" + "10" + "3" = "0103".
-                ReportTable.Rows[maxRowIndex][0] = ("0" + 10.ToString() + (ColumnFields.Count() - DataField.Count()).ToString());
+                if (maxFormatRow != null) ReportTable.Rows[maxRowIndex][0] = ("0" + 10.ToString() + (ColumnFields.Count() - DataField.Count()).ToString());
                 return ReportTable;
 
         }

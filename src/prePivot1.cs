@@ -183,10 +183,11 @@ namespace Reports
             // The entry right after the column-field entries is the first combination, so its
             // dimension names label the header row. With no rows in the source there is no
             // combination, and the first total entry is read instead. The loop writes to columns
-            // "0", "1", ..., one for each dimension.
+            // "0", "1", ..., one for each dimension, as far as there are such columns.
             foreach (wymiarkolumnWartosc elementORDERA in order1[ColumnFields.Count()])
             {
-                drWymiary[indeksWymiaru.ToString()] = elementORDERA.KolumnaWymiar;
+                if (pivotTable.Columns.Contains(indeksWymiaru.ToString()))
+                    drWymiary[indeksWymiaru.ToString()] = elementORDERA.KolumnaWymiar;
                 System.Console.WriteLine("wymiaryIndex:  " + indeksWymiaru);
                 indeksWymiaru++;
             }
@@ -223,13 +224,13 @@ namespace Reports
             int m = 0;
             foreach (string i in ColumnFields)
             {
-                order[m] = _preSourceTable.Columns.IndexOf(ColumnFields[m]);
-                j++;
+                order2[m] = _preSourceTable.Columns.IndexOf(ColumnFields[m]);
+                m++;
             }
-            System.Console.WriteLine("Aż tutaj1:" + order.Count());
-            for (int i = order.Count() - 1; i >= 0; i--)
+            System.Console.WriteLine("Aż tutaj1:" + order2.Count());
+            for (int i = order2.Count() - 1; i >= 0; i--)
             {
-                list = list.OrderBy(x => x[order[i]].ToString()).ToList();
+                list = list.OrderBy(x => x[order2[i]].ToString()).ToList();
             }
             foreach (DataRow value in list)
             {

@@ -1,3 +1,4 @@
+using System.Linq;
 using Xunit;
 
 namespace Reports.Tests
@@ -29,6 +30,24 @@ namespace Reports.Tests
                 "0;02;6;3;9",
                 "1;GRAND TOTAL;11;10;21",
             }, Tables.Rows(result));
+        }
+
+        [Fact]
+        public void ChartTableData_ClosesGroupsOfNullAndMeasureLikeAttributesAndTotalsNoData()
+        {
+            var source = Tables.Make(Tables.PivotColumns, Tables.PivotHeaders.Concat(Tables.PivotRows).ToArray());
+
+            var result = new ChartTable(source).ChartTableData(Tables.PivotColumns, Tables.PivotValues, new[] { "Year" });
+
+            Assert.Equal(new[]
+            {
+                "|;;;Year;;",
+                "|;;;2020;2021;",
+                "|;Region;SalesRep;Sales;Sales;Total-Sales",
+            }.Concat(Tables.PivotTotals), Tables.Rows(result));
+            var headersOnly = Tables.Make(Tables.PivotColumns, Tables.PivotHeaders);
+            Assert.Equal("1;GRAND TOTAL;;0;0;0", Tables.Rows(new ChartTable(headersOnly).ChartTableData(Tables.PivotColumns, Tables.PivotValues, new[] { "Year" })).Last());
+            Assert.Empty(new ChartTable(Tables.Make(Tables.PivotColumns)).ChartTableData(Tables.PivotColumns, Tables.PivotValues, new[] { "Year" }).Rows);
         }
     }
 }

@@ -1,3 +1,4 @@
+using System.Linq;
 using Xunit;
 
 namespace Reports.Tests
@@ -33,6 +34,23 @@ namespace Reports.Tests
                 "1;Subtotal- South;;4;0;4",
                 "1;GRAND TOTAL;;8;2;10",
             }, Tables.Rows(result));
+        }
+
+        [Fact]
+        public void PivotData_ClosesGroupsOfNullAndMeasureLikeAttributesAndTotalsNoData()
+        {
+            var source = Tables.Make(Tables.PivotColumns, Tables.PivotHeaders.Concat(Tables.PivotRows).ToArray());
+
+            var result = new Pivot1(source).PivotData(Tables.PivotColumns, Tables.PivotValues, new[] { "Year" });
+
+            Assert.Equal(new[]
+            {
+                "|;;;2020;2021;",
+                "|;;;Year;;",
+                "|;Region;SalesRep;Sales;Sales;Total-Sales",
+            }.Concat(Tables.PivotTotals), Tables.Rows(result));
+            var headersOnly = Tables.Make(Tables.PivotColumns, Tables.PivotHeaders);
+            Assert.Equal("1;GRAND TOTAL;;0;0;0", Tables.Rows(new Pivot1(headersOnly).PivotData(Tables.PivotColumns, Tables.PivotValues, new[] { "Year" })).Last());
         }
     }
 }

@@ -28,5 +28,23 @@ namespace Reports.Tests
                 "1;GRAND TOTAL;;10;5",
             }, Tables.Rows(result));
         }
+
+        [Fact]
+        public void ReportData_CountsANullValueAsZeroAndGivesNoRowsForNoData()
+        {
+            var source = Tables.Make(Columns,
+                new object[] { "North", "B", null, 1 },
+                new object[] { "North", "B", 3, 2 });
+
+            var result = new Report(source).ReportData(Columns, new[] { "Sales", "Qty" });
+
+            Assert.Equal(new[]
+            {
+                "0102;North;B;3;3",
+                "1;Subtotal- North;;3;3",
+                "1;GRAND TOTAL;;3;3",
+            }, Tables.Rows(result));
+            Assert.Empty(new Report(Tables.Make(Columns)).ReportData(Columns, new[] { "Sales", "Qty" }).Rows);
+        }
     }
 }
