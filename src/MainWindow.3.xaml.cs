@@ -195,7 +195,7 @@ namespace Reports
                                             // its entry.
                                             CheckedListItem subtotal = new CheckedListItem();
                                             subtotal.Name = a.AttributeName;
-                                            subtotal.IsChecked = a.ShowSubtotal.Value;
+                                            subtotal.IsChecked = a.ShowSubtotal == true;
                                             SubtotalsAttribut.Add(subtotal);
                                         }
                                         else
@@ -225,7 +225,7 @@ namespace Reports
                                     {
                                         foreach (AttribAssign a in e.AttribAssigns.Where(s => s.IdReport == currentReport.Id).Where(t => t.IdAttribution == 5))
                                         {
-                                            if (a.AttributeName != null || a.Property != "")
+                                            if (a.AttributeName != null && !string.IsNullOrEmpty(a.Property))
                                             {
                                                 ValueStringFormat valueFormat = new ValueStringFormat();
                                                 valueFormat.IDReport = a.IdReport;
@@ -282,7 +282,7 @@ namespace Reports
 
                                             precisionX.Text = a.XaxeStep.ToString();
                                             precisionY.Text = a.YaxeStep.ToString();
-                                            Console.Write("2803dim" + a.AttributeName.ToString());
+                                            Console.Write("2803dim" + a.AttributeName);
                                             SchowChart();
                                             Mouse.OverrideCursor = null;
                                             return;
@@ -347,10 +347,9 @@ namespace Reports
             // This loads the report's data and lists its columns without restoring a saved layout.
             // The user then arranges the pivot by hand.
             ReportDisplay.IsSelected = true;
-            if (MIVOLIX_contentOfDirectory.SelectedValue != null)
+            if (MIVOLIX_contentOfDirectory.SelectedValue != null && MIVOLIX_contentOfDirectory.SelectedValue.ToString().Substring(0, 1) == "1")//selected only REPORTS
             {
-                // Substring(1) removes the kind digit and keeps the id. The kind itself is not
-                // checked here, so a directory entry passes its Gid to the ReportsLists lookup.
+                // Substring(1) removes the kind digit and keeps the id.
                 Int64 selecteditemm = Convert.ToInt64(MIVOLIX_contentOfDirectory.SelectedValue.ToString().Substring(1, MIVOLIX_contentOfDirectory.SelectedValue.ToString().Length - 1));
                 ReportQueryEntities2 reportQuery = new ReportQueryEntities2();
                 ReportsList SelectedReport = reportQuery.ReportsLists.Find(selecteditemm);
@@ -450,7 +449,8 @@ namespace Reports
                 }                
 
             }
-            
+            else if (MIVOLIX_contentOfDirectory.SelectedValue != null)
+                MessageBox.Show("Please select a report instead of a directory");
 
         }
 

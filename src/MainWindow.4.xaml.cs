@@ -87,7 +87,7 @@ namespace Reports
 
                     ReportQueryEntities2 bazaReport = new ReportQueryEntities2();
                     ReportsList ttt = bazaReport.ReportsLists.Find(selectedItem);
-                    int _IDReport = ttt.Id;
+                    int _IDReport = ttt?.Id ?? 0;
 
                     if (ttt != null)
                     {
@@ -460,9 +460,8 @@ namespace Reports
         {
             try
             {
-                // With nothing selected, a null is added before RemoveAt(-1) throws, so a null
-                // item can be left in Values1.
-                Values1.Items.Add(availableCol1.SelectedItem);
+                // With nothing selected, nothing is added and RemoveAt(-1) throws.
+                if (availableCol1.SelectedItem != null) Values1.Items.Add(availableCol1.SelectedItem);
                 availableCol1.Items.RemoveAt(availableCol1.Items.IndexOf(availableCol1.SelectedItem));
             }
             catch
@@ -475,7 +474,7 @@ namespace Reports
         {
             try
             {
-                availableCol1.Items.Add(Values1.SelectedItem);
+                if (Values1.SelectedItem != null) availableCol1.Items.Add(Values1.SelectedItem);
                 Values1.Items.RemoveAt(Values1.Items.IndexOf(Values1.SelectedItem));
             }
             catch
@@ -524,7 +523,7 @@ namespace Reports
 
                 if (Wymiary1.Items.Count == 0)
                 {
-                    Wymiary1.Items.Add(availableCol1.SelectedItem);
+                    if (availableCol1.SelectedItem != null) Wymiary1.Items.Add(availableCol1.SelectedItem);
                     availableCol1.Items.RemoveAt(availableCol1.Items.IndexOf(availableCol1.SelectedItem));
                 }
                 else
@@ -542,7 +541,7 @@ namespace Reports
         {
             try
             {
-                availableCol1.Items.Add(Wymiary1.SelectedItem);
+                if (Wymiary1.SelectedItem != null) availableCol1.Items.Add(Wymiary1.SelectedItem);
                 Wymiary1.Items.RemoveAt(Wymiary1.Items.IndexOf(Wymiary1.SelectedItem));
             }
             catch

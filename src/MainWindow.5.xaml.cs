@@ -175,6 +175,8 @@ namespace Reports
             var save = new AttribAssign();
             try
             {
+                // Step text that is not a number throws here, before the old layout is deleted.
+                if (Attributes1.Items.Count > 0) { Convert.ToDecimal(precisionX.Text); Convert.ToDecimal(precisionY.Text); }
                 using (var dc = new ReportQueryEntities2())
                 {
                     var AssigmentsToDelete = dc.AttribAssigns.Where(s => s.IdReport == currentReport.Id);
@@ -205,9 +207,6 @@ namespace Reports
                     save.AttributeName = x.ToString();
                     save.ShowSubtotal = true;
                     save.TypeOfChart = ChartTypeComb.Text;
-                    // Convert.ToDecimal throws a FormatException on empty or non-numeric step
-                    // text. The catch below reports it, but the delete has already run and earlier
-                    // rows are already inserted.
                     save.XaxeNumeric = Convert.ToInt16(XaxeIsNumeric.IsChecked == true ? 1 : 0);
                     save.XaxeStep = Convert.ToDecimal(precisionX.Text);
                     save.YaxeStep = Convert.ToDecimal(precisionY.Text);
