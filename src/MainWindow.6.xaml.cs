@@ -792,6 +792,10 @@ namespace Reports
                             double scaleY = 1;
                             double s1 = 1;
 
+                            // Each pie is sized through the window's Width and Height; the window's own
+                            // size is put back once the pies are drawn.
+                            double windowWidth = this.Width;
+                            double windowHeight = this.Height;
                             for (int s = 0; s < count; s++)
                             {
                                 var myGrid = new Canvas();
@@ -856,9 +860,9 @@ namespace Reports
                                 myGrid.Children.Add(img);
 
                                 // This chain also sets the window's own Width and Height, to 250
-                                // px for full size or 125 px for half size; the window opens
-                                // maximized, so only its restore size changes. The rest of the pie
-                                // code uses this.Width and this.Height as the pie size.
+                                // px for full size or 125 px for half size, until the pies are
+                                // drawn. The rest of the pie code uses this.Width and this.Height
+                                // as the pie size.
                                 myGrid.Height = this.Height = myGrid.Width = this.Width = this.Height = (250) / (scaleX);
 
                                 img.Height = img.Width = this.Width;
@@ -957,7 +961,7 @@ namespace Reports
                                     string name = temp[u].getAtribut();
                                     double data = temp[u].getValue();
                                     Console.WriteLine("data" + data);
-                                    Brush myBrush = colorList[u];
+                                    Brush myBrush = colorList[u % colorList.Count];
 
                                     double ec = (data / total);
 
@@ -1177,6 +1181,8 @@ namespace Reports
 
                                 }
                             }
+                            this.Width = windowWidth;
+                            this.Height = windowHeight;
                         }
                         Console.WriteLine(ValueXmax.ToString() + " " + ValueYmax.ToString() + " " + ValueXmin.ToString() + " " + ValueYmin.ToString());
 
@@ -1971,6 +1977,10 @@ namespace Reports
                             double scaleY = 1;
                             double s1 = 1;
 
+                            // Each pie is sized through the window's Width and Height; the window's own
+                            // size is put back once the pies are drawn.
+                            double windowWidth = this.Width;
+                            double windowHeight = this.Height;
                             for (int s = 0; s < count; s++)
                             {
                                 var myGrid = new Canvas();
@@ -2097,7 +2107,7 @@ namespace Reports
                                     string name = temp[u].getAtribut();
                                     double data = temp[u].getValue();
                                     Console.WriteLine("data" + data);
-                                    Brush myBrush = colorList[u];
+                                    Brush myBrush = colorList[u % colorList.Count];
 
                                     double ec = (data / total);
 
@@ -2247,6 +2257,8 @@ namespace Reports
 
                                 }
                             }
+                            this.Width = windowWidth;
+                            this.Height = windowHeight;
                         }
                         Console.WriteLine(ValueXmax.ToString() + " " + ValueYmax.ToString() + " " + ValueXmin.ToString() + " " + ValueYmin.ToString());
 
