@@ -34,12 +34,12 @@ namespace Reports
         /// </summary>
         public DataTable ChartReportData(string[] ColumnFields, string[] DataField)
         {
-            List<Foo1> ExistigColumns = new List<Foo1>();
+            List<ForSum> ExistigColumns = new List<ForSum>();
             string minColumn = null;
             double[] NormalValue = new double[DataField.Count()];
 
             
-            List<Foo2> Grandtotal = new List<Foo2>();
+            List<ForGrandTotals> Grandtotal = new List<ForGrandTotals>();
 
             DataTable NewSource = new DataTable();
 
@@ -92,20 +92,20 @@ namespace Reports
                     {
                         // Grand totals are summed once per data field per source row, keyed by
                         // column name.
-                        if (Grandtotal.Exists(foo2 => foo2.Column1 == column.ToString()))
-                        { Grandtotal.First(foo2 => foo2.Column1 == column.ToString()).Column2 = Grandtotal.First(foo2 => foo2.Column1 == column.ToString()).Column2 + Convert.ToDouble(newDataRow[column]); }
+                        if (Grandtotal.Exists(forGrandTotals => forGrandTotals.Column1 == column.ToString()))
+                        { Grandtotal.First(forGrandTotals => forGrandTotals.Column1 == column.ToString()).Column2 = Grandtotal.First(forGrandTotals => forGrandTotals.Column1 == column.ToString()).Column2 + Convert.ToDouble(newDataRow[column]); }
                         else
-                        { Grandtotal.Add(new Foo2 { Column1 = column, Column2 = Convert.ToDouble(newDataRow[column]) }); }
+                        { Grandtotal.Add(new ForGrandTotals { Column1 = column, Column2 = Convert.ToDouble(newDataRow[column]) }); }
                     }
 
                     //Updating  Columns Subtotals Values
                     //If Column name == exisiting column
                     if (column.ToString() != "Format" && !Array.Exists(DataField, element => element == column))
-                        if (ExistigColumns.Exists(foo1 => foo1.Column1 == column.ToString()))
+                        if (ExistigColumns.Exists(forSum => forSum.Column1 == column.ToString()))
                         {
                             bool Subtot = false;
                             // Check the column is equal to previously added field(Column1)
-                            if (ExistigColumns.First(foo1 => foo1.Column1 == column.ToString()).Column2 == newDataRow[column].ToString())
+                            if (ExistigColumns.First(forSum => forSum.Column1 == column.ToString()).Column2 == newDataRow[column].ToString())
                             {
                                 Subtot = true;
                                 string last_column = "";
@@ -120,16 +120,16 @@ namespace Reports
                                     // passed, so only columns further out are compared.
                                     if (last_column == column) czy_zgodne = true;
                                     //All Exisiting Columns
-                                    if (ExistigColumns.Exists(foo1 => foo1.Column1 == current_column.ToString()))
+                                    if (ExistigColumns.Exists(forSum => forSum.Column1 == current_column.ToString()))
                                     {
                                         //czy zgodne
                                         //Lookup
                                         if (czy_zgodne)
                                         {
-                                            if (ExistigColumns.First(foo1 => foo1.Column1 == current_column.ToString()).Column2 != row.Field<object>(ChartReport_SourceTable.Columns.IndexOf(current_column)).ToString())
+                                            if (ExistigColumns.First(forSum => forSum.Column1 == current_column.ToString()).Column2 != row.Field<object>(ChartReport_SourceTable.Columns.IndexOf(current_column)).ToString())
                                             {
                                                 Subtot = false;
-                                                Console.WriteLine(Subtot.ToString() + "SUBTOTAL PRZYPADEK GDZIE następna kolumna nie jest równa poprzednikowi" + column + " następna" + current_column + "   " + ExistigColumns.First(foo1 => foo1.Column1 == current_column.ToString()).Column2 + "  -- " + row.Field<object>(ChartReport_SourceTable.Columns.IndexOf(current_column)).ToString());
+                                                Console.WriteLine(Subtot.ToString() + "SUBTOTAL PRZYPADEK GDZIE następna kolumna nie jest równa poprzednikowi" + column + " następna" + current_column + "   " + ExistigColumns.First(forSum => forSum.Column1 == current_column.ToString()).Column2 + "  -- " + row.Field<object>(ChartReport_SourceTable.Columns.IndexOf(current_column)).ToString());
 
                                             }
                                         }
@@ -144,7 +144,7 @@ namespace Reports
                                 {
                                     // Running sums follow DataField order, one slot per data field
                                     // in Column3.
-                                    ExistigColumns.First(foo1 => foo1.Column1 == column).Column3[iterator2] = ExistigColumns.First(foo1 => foo1.Column1 == column).Column3[iterator2] + Convert.ToDouble(newDataRow[DataField[iterator2]]);
+                                    ExistigColumns.First(forSum => forSum.Column1 == column).Column3[iterator2] = ExistigColumns.First(forSum => forSum.Column1 == column).Column3[iterator2] + Convert.ToDouble(newDataRow[DataField[iterator2]]);
                                     iterator2++;
                                 }
                             }
@@ -163,23 +163,23 @@ namespace Reports
                                 }
                                 if (column.ToString() == minColumn)
                                 {
-                                    NoNameDataRow[column] = ExistigColumns.First(foo1 => foo1.Column1 == column.ToString()).Column2;
+                                    NoNameDataRow[column] = ExistigColumns.First(forSum => forSum.Column1 == column.ToString()).Column2;
                                     NoNameDataRow["Format"] = "0";
 
                                 }
                                 else
                                 {
-                                    NoNameDataRow[column] = "Subtotal- " + ExistigColumns.First(foo1 => foo1.Column1 == column.ToString()).Column2;
+                                    NoNameDataRow[column] = "Subtotal- " + ExistigColumns.First(forSum => forSum.Column1 == column.ToString()).Column2;
                                     NoNameDataRow["Format"] = newDataRow.Table.Columns[column].Ordinal;
                                 }
                                 int iterator2 = 0;
 
                                 foreach (string i in DataField)
                                 {
-                                    NoNameDataRow[i] = ExistigColumns.First(foo1 => foo1.Column1 == column).Column3[iterator2];
+                                    NoNameDataRow[i] = ExistigColumns.First(forSum => forSum.Column1 == column).Column3[iterator2];
                                     // After the subtotal is written, the sums restart from the
                                     // current row's values, which open the new group.
-                                    ExistigColumns.First(foo1 => foo1.Column1 == column).Column3[iterator2] = Convert.ToDouble(newDataRow[DataField[iterator2]]);
+                                    ExistigColumns.First(forSum => forSum.Column1 == column).Column3[iterator2] = Convert.ToDouble(newDataRow[DataField[iterator2]]);
 
                                     iterator2++;
                                 }
@@ -191,7 +191,7 @@ namespace Reports
                                 {
                                     if (test != "Format" && test != column.ToString() && ColumnFields.Reverse().ToList().IndexOf(test) > ColumnFields.Reverse().ToList().IndexOf(column))
                                     {
-                                        NoNameDataRow[test] = ExistigColumns.First(foo1 => foo1.Column1 == test.ToString()).Column2;
+                                        NoNameDataRow[test] = ExistigColumns.First(forSum => forSum.Column1 == test.ToString()).Column2;
                                     }
                                 }
 
@@ -208,11 +208,11 @@ namespace Reports
                                 temp3[iterator2] = Convert.ToDouble(newDataRow[DataField[iterator2]]);
                                 iterator2++;
                             }
-                            ExistigColumns.Add(new Foo1 { Column1 = column, Column2 = newDataRow[column].ToString(), Column3 = temp3 });
+                            ExistigColumns.Add(new ForSum { Column1 = column, Column2 = newDataRow[column].ToString(), Column3 = temp3 });
                         }
                     // The last seen value is stored every time, after any subtotal has already
                     // used the old one.
-                    ExistigColumns.First(foo1 => foo1.Column1 == column).Column2 = newDataRow[column].ToString();
+                    ExistigColumns.First(forSum => forSum.Column1 == column).Column2 = newDataRow[column].ToString();
                 }
 
 
@@ -239,13 +239,13 @@ namespace Reports
                                 }
                                 if (column.ToString() == minColumn)
                                 {
-                                    NoNameDataRow[column] = ExistigColumns.First(foo1 => foo1.Column1 == column.ToString()).Column2;
+                                    NoNameDataRow[column] = ExistigColumns.First(forSum => forSum.Column1 == column.ToString()).Column2;
                                     NoNameDataRow["Format"] = "0";
 
                                 }
                                 else
                                 {
-                                    NoNameDataRow[column] = "Subtotal- " + ExistigColumns.First(foo1 => foo1.Column1 == column.ToString()).Column2;
+                                    NoNameDataRow[column] = "Subtotal- " + ExistigColumns.First(forSum => forSum.Column1 == column.ToString()).Column2;
                                     NoNameDataRow["Format"] = newDataRow.Table.Columns[column].Ordinal;
                                 }
 
@@ -253,7 +253,7 @@ namespace Reports
 
                                 foreach (string i in DataField)
                                 {
-                                    NoNameDataRow[i] = ExistigColumns.First(foo1 => foo1.Column1 == column).Column3[iterator2];
+                                    NoNameDataRow[i] = ExistigColumns.First(forSum => forSum.Column1 == column).Column3[iterator2];
 
                                     iterator2++;
                                 }
@@ -261,7 +261,7 @@ namespace Reports
                                 {
                                     if (test != "Format" && test != column.ToString() && ColumnFields.Reverse().ToList().IndexOf(test) > ColumnFields.Reverse().ToList().IndexOf(column))
                                     {
-                                        NoNameDataRow[test] = ExistigColumns.First(foo1 => foo1.Column1 == test.ToString()).Column2;
+                                        NoNameDataRow[test] = ExistigColumns.First(forSum => forSum.Column1 == test.ToString()).Column2;
                                     }
                                 }
                             }
@@ -277,7 +277,7 @@ namespace Reports
                     //Set Grand Total
                     foreach (string a in DataField)
                     {
-                        GrandNoNameDataRow[a] = Grandtotal.First(foo2 => foo2.Column1 == a).Column2;
+                        GrandNoNameDataRow[a] = Grandtotal.First(forGrandTotals => forGrandTotals.Column1 == a).Column2;
                         iterator22++;
                     }
                 }

@@ -1,7 +1,8 @@
 namespace Reports
 {
     /// <summary>
-    /// Pairs two strings under generic names.
+    /// Pairs of a column name (Column1) and its last value (Column2), used by
+    /// ValueToBrushConverter.
     /// </summary>
     public class ForTrigger
     {

@@ -22,11 +22,11 @@ namespace Reports
         public DataTable PivotData(string[] ColumnFields, string[] DataField, string[] ColumnDimentions)
         {
             //list of classes for comparison
-            List<Foo1> foo1ComparingList = new List<Foo1>();
+            List<ForSum> listForSum = new List<ForSum>();
 
             string checker = null;
 
-            List<Foo2> foo2ComparingListSubtotals = new List<Foo2>();
+            List<ForGrandTotals> listForGrandTotals = new List<ForGrandTotals>();
 
             double[] Column3 = new Double[DataField.Count()];
 
@@ -88,29 +88,29 @@ namespace Reports
                         if (Array.Exists(DataField, element => element == header))
                         {
                             //wyswietlanie wartości w poszczególnych komórkach datagrid'a
-                            if (foo2ComparingListSubtotals.Exists(foo2 => foo2.Column1 == header.ToString()))
+                            if (listForGrandTotals.Exists(forGrandTotals => forGrandTotals.Column1 == header.ToString()))
                             {
-                                // foo2ComparingListSubtotals keeps one running sum per data field
+                                // listForGrandTotals keeps one running sum per data field
                                 // over all non-header rows, and this is what fills the GRAND TOTAL
                                 // row.
-                                foo2ComparingListSubtotals.First(foo2 => foo2.Column1 == header).Column2 = foo2ComparingListSubtotals.First(foo2 => foo2.Column1 == header).Column2 + (Convert.ToDouble(subtotalTmp[header]));
+                                listForGrandTotals.First(forGrandTotals => forGrandTotals.Column1 == header).Column2 = listForGrandTotals.First(forGrandTotals => forGrandTotals.Column1 == header).Column2 + (Convert.ToDouble(subtotalTmp[header]));
                             }
                             else
                             {
-                                foo2ComparingListSubtotals.Add(new Foo2 { Column1 = header, Column2 = Convert.ToDouble(subtotalTmp[header]) });
+                                listForGrandTotals.Add(new ForGrandTotals { Column1 = header, Column2 = Convert.ToDouble(subtotalTmp[header]) });
                             }
                         }
 
                         //w tym miejscu program umieszcza dane do odpowiednich pol, nadrzednych, ponizszych oraz umieszcza subtotal przed zmienna srednia row en listy typu class
                         if (header.ToString() != "Format" && (!Array.Exists(DataField, element => element == header)))
                         {
-                            // foo1ComparingList keeps one entry per grouping column with its last
+                            // listForSum keeps one entry per grouping column with its last
                             // seen value (Column2) and the running sums of the data fields for
                             // that group (Column3).
-                            if (foo1ComparingList.Exists(foo1 => foo1.Column1 == header.ToString()))
+                            if (listForSum.Exists(forSum => forSum.Column1 == header.ToString()))
                             {
                                 bool same = false;
-                                if (foo1ComparingList.First(foo1 => foo1.Column1 == header.ToString()).Column2 == subtotalTmp[header].ToString())
+                                if (listForSum.First(forSum => forSum.Column1 == header.ToString()).Column2 == subtotalTmp[header].ToString())
                                 {
                                     same = true;
 
@@ -127,9 +127,9 @@ namespace Reports
                                         now = cd;
                                         if (backwards == header)
                                             startCheck = true;
-                                        if (foo1ComparingList.Exists(foo1 => foo1.Column1 == now.ToString()))
+                                        if (listForSum.Exists(forSum => forSum.Column1 == now.ToString()))
                                         {
-                                            if (startCheck && foo1ComparingList.First(foo1 => foo1.Column1 == now.ToString()).Column2 != (row.Field<object>(_SourceTable.Columns.IndexOf(now)) ?? "0").ToString())
+                                            if (startCheck && listForSum.First(forSum => forSum.Column1 == now.ToString()).Column2 != (row.Field<object>(_SourceTable.Columns.IndexOf(now)) ?? "0").ToString())
                                             {
                                                 same = false;
                                             }
@@ -144,7 +144,7 @@ namespace Reports
                                     int j = 0;
                                     foreach (string datafield in DataField)
                                     {
-                                        foo1ComparingList.First(foo1 => foo1.Column1 == header).Column3[j] = foo1ComparingList.First(foo1 => foo1.Column1 == header).Column3[j] + Convert.ToDouble(subtotalTmp[DataField[j]]);
+                                        listForSum.First(forSum => forSum.Column1 == header).Column3[j] = listForSum.First(forSum => forSum.Column1 == header).Column3[j] + Convert.ToDouble(subtotalTmp[DataField[j]]);
                                         j++;
                                     }
                                 }
@@ -161,16 +161,16 @@ namespace Reports
                                     // while every other level gets a "Subtotal- " label and its
                                     // column ordinal as Format.
                                     if (checker == null)
-                                    { checker = foo1ComparingList.First().Column1.ToString(); }
+                                    { checker = listForSum.First().Column1.ToString(); }
 
                                     if (header.ToString() == checker)
                                     {
-                                        finalRow[header] = foo1ComparingList.First(foo1 => foo1.Column1 == header.ToString()).Column2;
+                                        finalRow[header] = listForSum.First(forSum => forSum.Column1 == header.ToString()).Column2;
                                         finalRow["Format"] = "0";
                                     }
                                     else
                                     {
-                                        finalRow[header] = "Subtotal- " + foo1ComparingList.First(foo1 => foo1.Column1 == header.ToString()).Column2;
+                                        finalRow[header] = "Subtotal- " + listForSum.First(forSum => forSum.Column1 == header.ToString()).Column2;
                                         finalRow["Format"] = subtotalTmp.Table.Columns[header].Ordinal;
                                     }
 
@@ -178,8 +178,8 @@ namespace Reports
                                     int j = 0;
                                     foreach (string datafield in DataField)
                                     {
-                                        finalRow[datafield] = foo1ComparingList.First(foo1 => foo1.Column1 == header).Column3[j];
-                                        foo1ComparingList.First(foo1 => foo1.Column1 == header).Column3[j] = Convert.ToDouble(subtotalTmp[DataField[j]]);
+                                        finalRow[datafield] = listForSum.First(forSum => forSum.Column1 == header).Column3[j];
+                                        listForSum.First(forSum => forSum.Column1 == header).Column3[j] = Convert.ToDouble(subtotalTmp[DataField[j]]);
                                         j++;
                                     }
 
@@ -190,7 +190,7 @@ namespace Reports
                                     {
                                         if (test != "Format" && test != header.ToString() && ColumnFields.Reverse().ToList().IndexOf(test) > ColumnFields.Reverse().ToList().IndexOf(header))
                                         {
-                                            finalRow[test] = foo1ComparingList.First(foo1 => foo1.Column1 == test.ToString()).Column2;
+                                            finalRow[test] = listForSum.First(forSum => forSum.Column1 == test.ToString()).Column2;
                                         }
                                     }
                                 }
@@ -205,11 +205,11 @@ namespace Reports
                                     Column33[i3] = Convert.ToDouble(subtotalTmp[DataField[i3]]);
                                     i3++;
                                 }
-                                foo1ComparingList.Add(new Foo1 { Column1 = header, Column2 = subtotalTmp[header].ToString(), Column3 = Column33 });
+                                listForSum.Add(new ForSum { Column1 = header, Column2 = subtotalTmp[header].ToString(), Column3 = Column33 });
                             }
                             // Always records the current value, so the next record is compared
                             // with this one.
-                            foo1ComparingList.First(foo1 => foo1.Column1 == header).Column2 = subtotalTmp[header].ToString();
+                            listForSum.First(forSum => forSum.Column1 == header).Column2 = subtotalTmp[header].ToString();
                         }
                     }
                 }
@@ -244,7 +244,7 @@ namespace Reports
                     {
                         if (header.ToString() != "Format" && DataField.All(s => header.ToString() != s))
                         {
-                            // Levels that never got an entry in foo1ComparingList make First
+                            // Levels that never got an entry in listForSum make First
                             // throw; the catch skips that subtotal so the grand total is still
                             // written.
                             try
@@ -253,16 +253,16 @@ namespace Reports
                                 DataRow finalRow = final.Rows[final.Rows.Count - 1];
 
                                 if (checker == null)
-                                { checker = foo1ComparingList.First().Column1.ToString(); }
+                                { checker = listForSum.First().Column1.ToString(); }
 
                                 if (header.ToString() == checker)
                                 {
-                                    finalRow[header] = foo1ComparingList.First(foo1 => foo1.Column1 == header.ToString()).Column2;
+                                    finalRow[header] = listForSum.First(forSum => forSum.Column1 == header.ToString()).Column2;
                                     finalRow["Format"] = "0";
                                 }
                                 else
                                 {
-                                    finalRow[header] = "Subtotal- " + foo1ComparingList.First(foo1 => foo1.Column1 == header.ToString()).Column2;
+                                    finalRow[header] = "Subtotal- " + listForSum.First(forSum => forSum.Column1 == header.ToString()).Column2;
                                     finalRow["Format"] = subtotalTmp.Table.Columns[header].Ordinal;
                                 }
 
@@ -270,7 +270,7 @@ namespace Reports
                                 int j = 0;
                                 foreach (string datafield in DataField)
                                 {
-                                    finalRow[datafield] = foo1ComparingList.First(foo1 => foo1.Column1 == header).Column3[j];
+                                    finalRow[datafield] = listForSum.First(forSum => forSum.Column1 == header).Column3[j];
                                     j++;
                                 }
 
@@ -278,7 +278,7 @@ namespace Reports
                                 {
                                     if (test != "Format" && test != header.ToString() && ColumnFields.Reverse().ToList().IndexOf(test) > ColumnFields.Reverse().ToList().IndexOf(header))
                                     {
-                                        finalRow[test] = foo1ComparingList.First(foo1 => foo1.Column1 == test.ToString()).Column2;
+                                        finalRow[test] = listForSum.First(forSum => forSum.Column1 == test.ToString()).Column2;
                                     }
                                 }
                             }
@@ -298,7 +298,7 @@ namespace Reports
                     //wyswietlanie wartości w poszczególnych komórkach datagrid'a
                     foreach (string datafield in DataField)
                     {
-                        finalRowx[datafield] = foo2ComparingListSubtotals.Where(foo2 => foo2.Column1 == datafield).Sum(foo2 => foo2.Column2);
+                        finalRowx[datafield] = listForGrandTotals.Where(forGrandTotals => forGrandTotals.Column1 == datafield).Sum(forGrandTotals => forGrandTotals.Column2);
                         k++;
                     }
                 }
@@ -374,7 +374,7 @@ namespace Reports
 
     public class ColumnPivotHeaders : IValueConverter
     {
-        private List<Foo> _items = new List<Foo>();
+        private List<ForTrigger> _items = new List<ForTrigger>();
         public string porownanie = " Start ";
 
         public Object Convert(object value, Type targetType, Object parameter, System.Globalization.CultureInfo culture)
@@ -409,7 +409,7 @@ namespace Reports
 
     public class ColumnPivotHeaders1 : IValueConverter
     {
-        private List<Foo> _items = new List<Foo>();
+        private List<ForTrigger> _items = new List<ForTrigger>();
         public string porownanie = " Start ";
 
         public Object Convert(object value, Type targetType, Object parameter, System.Globalization.CultureInfo culture)
@@ -479,7 +479,7 @@ namespace Reports
         string dOpre1 = "";
         int dO1 = 0;
         int j = 0;
-        private List<Foo> _items = new List<Foo>();
+        private List<ForTrigger> _items = new List<ForTrigger>();
         string popInput = "";
         public string porownanie = " Start ";
 
@@ -507,7 +507,7 @@ namespace Reports
                 {
 
                     //for subtotal and grand total
-                    if (_items.First(foo => foo.Column1 == dgc.Column.Header.ToString()).Column2 == cellValue && (dgc.Column.DisplayIndex <= dO1) && row.Row.ItemArray[0].ToString().Substring(0, 1) != "|")
+                    if (_items.First(item => item.Column1 == dgc.Column.Header.ToString()).Column2 == cellValue && (dgc.Column.DisplayIndex <= dO1) && row.Row.ItemArray[0].ToString().Substring(0, 1) != "|")
                     {
                             input = "1";
 
@@ -537,11 +537,11 @@ namespace Reports
                     columnName = dgc.Column.Header.ToString();
                     porownanie = cellValue;
 
-                    if (_items.Exists(foo => foo.Column1 == columnName) && dgc.Column.DisplayIndex < dO1)
+                    if (_items.Exists(item => item.Column1 == columnName) && dgc.Column.DisplayIndex < dO1)
                     {
-                        _items.First(foo => foo.Column1 == columnName).Column2 = porownanie;
+                        _items.First(item => item.Column1 == columnName).Column2 = porownanie;
                     }
-                    else { _items.Add(new Foo { Column1 = columnName, Column2 = porownanie });  }
+                    else { _items.Add(new ForTrigger { Column1 = columnName, Column2 = porownanie });  }
                 }
                 catch (InvalidCastException)
                 {

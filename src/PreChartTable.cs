@@ -30,8 +30,8 @@ namespace Reports
         {
             
             // dawne listy w miare moich możliwości pakome ręcznie wystaw.
-            List<Foo1> lista1 = new List<Foo1>();
-            List<Foo2> lista2 = new List<Foo2>();
+            List<ForSum> lista1 = new List<ForSum>();
+            List<ForGrandTotals> lista2 = new List<ForGrandTotals>();
 
             DataTable targetRecordForGrid = new DataTable();
 
