@@ -53,9 +53,7 @@ namespace Reports
 
                 LabelNameOfReport.Content = currentReport.ReportName;
 
-                string[] tabA = Attributes1.Items.Cast<string>().ToArray();
-                string[] ListA = tabA.ToArray();
-                string[] Attributes = { "Format" };
+                string[] ListA = Attributes1.Items.Cast<string>().ToArray();
 
 
                 string[] ValY = Values1.Items.Cast<string>().ToArray();
@@ -65,8 +63,7 @@ namespace Reports
 
 
                 // return selected Dimensions           
-                string[] tabD = Wymiary1.Items.Cast<string>().ToArray();
-                string[] ListD = tabD.ToArray();
+                string[] ListD = Wymiary1.Items.Cast<string>().ToArray();
 
 
                 try
@@ -203,7 +200,6 @@ namespace Reports
                                         ValueYmin = Convert.ToDouble(item2);
                                     }
                                 }
-                                int r = ii;
                                 ii += 1;
                             }
                         }
@@ -285,11 +281,9 @@ namespace Reports
                                             labelXMin = RowListChart[1][i].ToString();
 
                                         }
-                                        int r = e;
-                                        e = r + 1;
+                                        e++;
                                     }
-                                    int r1 = i;
-                                    i = r1 + 1;
+                                    i++;
                                 }
 
 
@@ -297,8 +291,7 @@ namespace Reports
                                 // 1, 2 and so on, from the first data row.
                                 if (RowListChart.IndexOf(item) > 2)
                                 {
-                                    int r = m;
-                                    m = r + 1;
+                                    m++;
                                 }
 
                             }
@@ -435,11 +428,7 @@ namespace Reports
 
 
 
-                                        string dv1 = "cX ";
-                                        string dv2 = Math.Ceiling(((ValueXmax - ValueXmin) / xanchorr)).ToString();
-                                        string dv3 = " cY ";
-                                        string dv4 = Math.Ceiling(((ValueYmax - ValueYmin) / yanchort)).ToString();
-                                        Console.WriteLine(dv1 + dv2 + dv3 + dv4);
+                                        Console.WriteLine("cX " + Math.Ceiling(((ValueXmax - ValueXmin) / xanchorr)).ToString() + " cY " + Math.Ceiling(((ValueYmax - ValueYmin) / yanchort)).ToString());
 
 
                                     }
@@ -473,17 +462,7 @@ namespace Reports
                             }
 
 
-                            string dv5 = "if val_i";
-                            string dv6 = m.ToString();
-
-
-                            string dv7 = " ij";
-                            string dv8 = d.ToString();
-
-                            string dv9 = "RowListChart.Count()";
-                            string dv10 = RowListChart.Count().ToString();
-
-                            Console.WriteLine(dv5 + dv6 + dv7 + dv8 + dv9 + dv10);
+                            Console.WriteLine("if val_i" + m.ToString() + " ij" + d.ToString() + "RowListChart.Count()" + RowListChart.Count().ToString());
                         }
 
                         else if (ChartType == "Column chart")
@@ -529,20 +508,17 @@ namespace Reports
                                         labelXMin = RowListChart[1][e].ToString();
 
 
-                                        int r = w;
-                                        w = r + 1;
+                                        w++;
 
                                     }
-                                    int r1 = e;
-                                    e = r1 + 1;
+                                    e++;
 
                                 }
 
 
                                 if (RowListChart.IndexOf(item) > 2)
                                 {
-                                    int r = d;
-                                    d = r + 1;
+                                    d++;
 
 
                                 }
@@ -714,10 +690,8 @@ namespace Reports
                                     }
 
                                 }
-                                int r1 = i;
-                                i = r1 + 1;
-                                int r2 = f;
-                                f = r2 + 1;
+                                i++;
+                                f++;
                             }
 
                         }
@@ -768,17 +742,14 @@ namespace Reports
                                             }
 
                                         }
-                                        int r = w;
-                                        w = r + 1;
+                                        w++;
 
 
                                     }
-                                    int r1 = e;
-                                    e = r1 + 1;
+                                    e++;
 
                                 }
-                                int r2 = m;
-                                m = r2 + 1;
+                                m++;
 
                             }
 
@@ -1280,8 +1251,7 @@ namespace Reports
                             {
                                 DrawText(canGraph, ((yanchort - yt) / sy).ToString(),
                                new Point(WtoD(a3).X - 1, WtoD(a3).Y), 0, 11, HorizontalAlignment.Right, VerticalAlignment.Center);
-                                string dyj = "01032017";
-                                Console.WriteLine(dyj + ((yanchort - yt) * Math.Ceiling(((ValueYmax - ValueYmin) / yanchort)) / sy).ToString()
+                                Console.WriteLine("01032017" + ((yanchort - yt) * Math.Ceiling(((ValueYmax - ValueYmin) / yanchort)) / sy).ToString()
                                 + "/" + yt.ToString());
                             }
 
@@ -1407,8 +1377,8 @@ namespace Reports
                             MessageBox.Show("Complete the Y axis precision !");
                             dy = 1;
                         }
-                        double sx = dx / Convert.ToDouble(dl);
-                        double sy = 20 / Convert.ToDouble(dy);
+                        double sx = dx / dl;
+                        double sy = 20 / dy;
                         double xanchorl = 40;
                         double xanchorr = canGraph.Width - 40;
                         double yanchorb = 40;
@@ -1474,7 +1444,6 @@ namespace Reports
                                         ValueYmin = Convert.ToDouble(item2);
                                     }
                                 }
-                                int y = x;
                                 x += 1;
                             }
                         }
@@ -1541,16 +1510,13 @@ namespace Reports
 
                                             labelXMin = RowListChart[0][e].ToString();
                                         }
-                                        int r = w;
-                                        w = r + 1;
+                                        w++;
                                     }
-                                    int r1 = e;
-                                    e = r1 + 1;
+                                    e++;
                                 }
                                 // m counts every row here, because in this layout there are no
                                 // header rows to skip.
-                                int r2 = m;
-                                m = r2 + 1;
+                                m++;
                             }
                             // All ValY series are drawn. There are no reserved slots to skip in
                             // this layout.
@@ -1659,11 +1625,7 @@ namespace Reports
 
 
 
-                                        string dv1 = "cX ";
-                                        string dv2 = Math.Ceiling(((ValueXmax - ValueXmin) / xanchorr)).ToString();
-                                        string dv3 = " cY ";
-                                        string dv4 = Math.Ceiling(((ValueYmax - ValueYmin) / yanchort)).ToString();
-                                        Console.WriteLine(dv1 + dv2 + dv3 + dv4);
+                                        Console.WriteLine("cX " + Math.Ceiling(((ValueXmax - ValueXmin) / xanchorr)).ToString() + " cY " + Math.Ceiling(((ValueYmax - ValueYmin) / yanchort)).ToString());
 
 
                                     }
@@ -1693,17 +1655,7 @@ namespace Reports
                             }
 
 
-                            string dv5 = "if val_i";
-                            string dv6 = m.ToString();
-
-
-                            string dv7 = " ij";
-                            string dv8 = i.ToString();
-
-                            string dv9 = "RowListChart.Count()";
-                            string dv10 = RowListChart.Count().ToString();
-
-                            Console.WriteLine(dv5 + dv6 + dv7 + dv8 + dv9 + dv10);
+                            Console.WriteLine("if val_i" + m.ToString() + " ij" + i.ToString() + "RowListChart.Count()" + RowListChart.Count().ToString());
                         }
 
                         else if (ChartType == "Column chart")
@@ -1742,18 +1694,15 @@ namespace Reports
                                         labelXMin = RowListChart[0][e].ToString();
 
 
-                                        int r = w;
-                                        w = r + 1;
+                                        w++;
 
 
 
                                     }
-                                    int r1 = e;
-                                    e = r1 + 1;
+                                    e++;
 
                                 }
-                                int r2 = d;
-                                d = r2 + 1;
+                                d++;
 
                             }
 
@@ -1906,10 +1855,8 @@ namespace Reports
                                     }
 
                                 }
-                                int r1 = f;
-                                f = r1 + 1;
-                                int r2 = i;
-                                i = r2 + 1;
+                                f++;
+                                i++;
                             }
                         }
 
@@ -1953,17 +1900,14 @@ namespace Reports
                                             }
 
                                         }
-                                        int r = w;
-                                        w = r + 1;
+                                        w++;
 
 
                                     }
-                                    int r1 = e;
-                                    e = r1 + 1;
+                                    e++;
 
                                 }
-                                int r2 = d;
-                                d = r2 + 1;
+                                d++;
 
 
                             }
@@ -2337,8 +2281,7 @@ namespace Reports
                             {
                                 DrawText(canGraph, ((yanchort - yt) / sy).ToString(),
                                new Point(WtoD(a3).X - 1, WtoD(a3).Y), 0, 11, HorizontalAlignment.Right, VerticalAlignment.Center);
-                                string dyj = "01032017";
-                                Console.WriteLine(dyj + ((yanchort - yt) * Math.Ceiling(((ValueYmax - ValueYmin) / yanchort)) / sy).ToString()
+                                Console.WriteLine("01032017" + ((yanchort - yt) * Math.Ceiling(((ValueYmax - ValueYmin) / yanchort)) / sy).ToString()
                                 + "/" + yt.ToString());
                             }
 

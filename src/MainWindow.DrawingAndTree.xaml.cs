@@ -122,7 +122,7 @@ namespace Reports
 
             lblZoom.Content = sliZoom.Value.ToString() + "%";
             // A slider value of 150 gives a scale of 1.5.
-            double scale = (double)(sliZoom.Value / 100);
+            double scale = sliZoom.Value / 100;
 
             // LayoutTransform rather than RenderTransform, so the surrounding layout sees the
             // scaled size.
@@ -597,7 +597,6 @@ namespace Reports
                     nodesList.Find(gNode => gNode.Id == parentID).Expand = true;
                     nodesList.Add(cloneRoot);
                     Console.WriteLine("expanded?" + nodesList.Find(gNode => gNode.Id == parentID).Expand + nodesList.Find(gNode => gNode.Id == parentID).Name);
-                    cloneRoot = null;
                     RefreshContentOfDirectory();
                 }
             }
@@ -635,7 +634,6 @@ namespace Reports
                 MIVOLIX_Hierarchy_List.Add(new MIVOLIX_Hierarchy(Convert.ToInt64(NewDirectory.Gid), NewDirectory.Gname, Convert.ToInt64(NewDirectory.GparentId)));
 
                 nodesList.Add(cloneRoot);
-                cloneRoot = null;
 
                 // The combined list is rebuilt from scratch. The prefix "2" marks folders and "1"
                 // marks reports, so keys never collide across the two: folder 15 becomes "215" and

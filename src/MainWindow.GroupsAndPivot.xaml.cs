@@ -37,8 +37,8 @@ namespace Reports
                 Raport.Database = ReportDatabaseTxtBox.Text;
                 Raport.User = ReportUserTxtBox.Text;
                 Raport.Password = ReportPassswordTxtBox.Password;
-                Raport.Property = ShowAsChart.IsChecked == true ? Raport.Property = "Chart" : Raport.Property = "";
-                Raport.IntegratedWindowsAuthentication = IntegratedWindowsAuthentication.IsChecked == true ? (bool?)true : (bool?)false;
+                Raport.Property = ShowAsChart.IsChecked == true ? "Chart" : "";
+                Raport.IntegratedWindowsAuthentication = IntegratedWindowsAuthentication.IsChecked == true;
 
                 try
                 {
@@ -100,8 +100,8 @@ namespace Reports
                             ttt.Database = ReportDatabaseTxtBox.Text;
                             ttt.User = ReportUserTxtBox.Text;
                             ttt.Password = ReportPassswordTxtBox.Password;
-                            ttt.Property = ShowAsChart.IsChecked == true ? ttt.Property = "Chart" : ttt.Property = "";
-                            ttt.IntegratedWindowsAuthentication = IntegratedWindowsAuthentication.IsChecked == true ? true : false;
+                            ttt.Property = ShowAsChart.IsChecked == true ? "Chart" : "";
+                            ttt.IntegratedWindowsAuthentication = IntegratedWindowsAuthentication.IsChecked == true;
                             int GroupOfReportID = Convert.ToInt16(GroupOfReportsCombTextBox.Text.Substring(0, GroupOfReportsCombTextBox.Text.IndexOf(".")));
                             if (bazaReport.MIVOLIX_Hierarchy_List.Where(s => s.Gid == GroupOfReportID).Count() > 0)
                             {
@@ -329,7 +329,6 @@ namespace Reports
                         
 
                     }
-                    p = null;
                 }
             }
             catch
@@ -362,7 +361,6 @@ namespace Reports
 
 
                 }
-                p = null;
             }
             catch
             {
@@ -396,7 +394,6 @@ namespace Reports
                         ListBoxml.ItemsSource = null;
                         ListBoxml.ItemsSource = SubtotalsAttribut;
                     }
-                    myAttributesSelectedItem = null;
                 }
             }
             catch
@@ -416,7 +413,6 @@ namespace Reports
                         availableCol1.Items.Add(myAttributesSelectedItem);
                         Attributes1.Items.RemoveAt(Attributes1.Items.IndexOf(myAttributesSelectedItem));
                     }
-                    myAttributesSelectedItem = null;
                 
             }
             catch
@@ -609,13 +605,8 @@ namespace Reports
         private void DisplayExtract_Click(object sender, RoutedEventArgs e)
         {
 
-            string[] items = Attributes.Items.Cast<string>().ToArray<string>();
-            string[] names = items.ToArray();
-            string[] subTotalToRemoveFromQuery = { "Format" };
-            string[] items2 = Values.Items.Cast<string>().ToArray<string>();
-            string[] names2 = items2.ToArray();
-            string[] items3 = Wymiary.Items.Cast<string>().ToArray<string>();
-            string[] names3 = items3.ToArray();
+            string[] names = Attributes.Items.Cast<string>().ToArray();
+            string[] names2 = Values.Items.Cast<string>().ToArray();
             string[] MyUnionList = names.Union(names2).ToArray();
 
             Extract dem = new Extract(_dt);
@@ -646,13 +637,9 @@ namespace Reports
             // succeeds or an exception is shown.
             System.Windows.Input.Mouse.OverrideCursor = System.Windows.Input.Cursors.Wait;
 
-            string[] items = Attributes.Items.Cast<string>().ToArray<string>();
-            string[] names = items.ToArray();
-            string[] subTotalToRemoveFromQuery = { "Format" };
-            string[] items2 = Values.Items.Cast<string>().ToArray<string>();
-            string[] names2 = items2.ToArray();
-            string[] items3 = Wymiary.Items.Cast<string>().ToArray<string>();
-            string[] names3 = items3.ToArray();
+            string[] names = Attributes.Items.Cast<string>().ToArray();
+            string[] names2 = Values.Items.Cast<string>().ToArray();
+            string[] names3 = Wymiary.Items.Cast<string>().ToArray();
 
             try
             {

@@ -567,22 +567,9 @@ namespace Reports
             expander.IsExpanded = false;
             // Attributes, values and dimensions are copied into arrays so PreChartTable works on a
             // snapshot of the list boxes.
-            string[] att = Attributes.Items.Cast<string>().ToArray();
-            string[] atributs = { };
-            atributs = att.ToArray();
-
-            // This reassigns att only; atributs already holds the earlier copy and is not
-            // affected.
-            att = new string[1];
-            att[0] = "Format";
-
-            string[] val = Values.Items.Cast<string>().ToArray();
-            string[] values = { };
-            values = val.ToArray();
-
-            string[] dym = Wymiary.Items.Cast<string>().ToArray();
-            string[] dymensions = { };
-            dymensions = dym.ToArray();
+            string[] atributs = Attributes.Items.Cast<string>().ToArray();
+            string[] values = Values.Items.Cast<string>().ToArray();
+            string[] dymensions = Wymiary.Items.Cast<string>().ToArray();
             try
             {
                 // With no dimensions, no table is built and the grid keeps its previous content.

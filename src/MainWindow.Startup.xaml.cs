@@ -79,7 +79,7 @@ namespace Reports
                         //redundant , but if for some reason table is empty... most probably an empty table will never happen to happen, this is just in case
                         MIVOLIX_Hierarchy_List guardList = new MIVOLIX_Hierarchy_List();
                         guardList.Gname = "root";
-                        guardList.GparentId = Convert.ToInt32(0);
+                        guardList.GparentId = 0;
                         guardList. PropertyInt= null;
                         guardList.PropertyString = null;
                         _MIVOLIX_Hierarchy_context.MIVOLIX_Hierarchy_List.Add(guardList);

@@ -437,13 +437,9 @@ namespace Reports
 
 
             //pierwszy element sortowania jest najstarszy (na wyżej tj. ustawiony) kolejny po lewej to miara najważniejsza
-            string x = "Aż tutaj1:";
-            
             int index2 = 0;
 
-            int teststs = order.Count();
-
-            Console.WriteLine(x + teststs.ToString());
+            Console.WriteLine("Aż tutaj1:" + order.Count().ToString());
 
             //poniżej działa odwrotnie 
             for (int i = orderFile.Count() - 1; i >= 0; i--)
@@ -512,7 +508,6 @@ namespace Reports
 
                                         String dfghjk = preChartRow.Field<Object>(_preSourceTable.Columns.IndexOf(kombination[0].KolumnaMiara)).ToString();
 
-                                        chart1row[kombination[0].naglowekPivota.ToString()] = 7;
                                         chart1row[kombination[0].naglowekPivota.ToString()] = dfghjk;
                                     
 
@@ -548,7 +543,6 @@ namespace Reports
                         // header. For total columns the header is the measure name.
                         String dfghjk = preChartRow.Field<Object>(_preSourceTable.Columns.IndexOf(prezentacja)).ToString();
 
-                        chart1row[kombination[0].naglowekPivota.ToString()] = 7;
                         chart1row[kombination[0].naglowekPivota.ToString()] = dfghjk;
                     }
 
@@ -584,20 +578,8 @@ namespace Reports
 
 
             var AhojThirdCollumArray = AhojThirdCollum.ToArray();
-            string[] stoppingYourArray = ColumnDimentions;
 
-           
-            DataTable Table22 = new DataTable();
-           
-
-            Table22 = Table2.ChartTableData(AhojThirdCollumArray, AhojFirstRowArray, stoppingYourArray);
-            
-            
-           
-
-
-
-            return Table22;
+            return Table2.ChartTableData(AhojThirdCollumArray, AhojFirstRowArray, ColumnDimentions);
         }
 
 

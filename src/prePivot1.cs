@@ -265,7 +265,6 @@ namespace Reports
                                     // return -1, and the catch below skips that cell.
                                     string ZwrotkaMiara = value.Field<object>(_preSourceTable.Columns.IndexOf(ORDER[0].KolumnaMiara)).ToString();
 
-                                    dr1[ORDER[0].naglowekPivota.ToString()] = 7;
                                     dr1[ORDER[0].naglowekPivota.ToString()] = ZwrotkaMiara;
                                     System.Console.WriteLine("tutaj wyjątek: " + ORDER[0].KolumnaMiara);
                                     licznik = 0;
@@ -284,7 +283,6 @@ namespace Reports
                         // as the pivot column. A total column has no such source column and falls
                         // into that lookup.
                         string ZwrotkaMiara = (value.Field<object>(_preSourceTable.Columns.IndexOf(itutej)) ?? "").ToString();
-                        dr1[ORDER[0].naglowekPivota.ToString()] = 7;
                         dr1[ORDER[0].naglowekPivota.ToString()] = ZwrotkaMiara;
                     }
                 }
@@ -303,10 +301,7 @@ namespace Reports
             string[] Nagl = NaglKolumny.ToArray();
             foreach (string yyy in Nagl) System.Console.WriteLine(";;;;;;;;;;;;;;;;;;;;;" + yyy);
             string[] NaglSubnlg = naglowkiPivotaWszystkie.ToArray();
-            string[] NaglSubnlgCol = ColumnDimentions;
-            DataTable forreportTable = new DataTable();
-            forreportTable = Pivot1Prekalkulacja.PivotData(NaglSubnlg, Nagl, NaglSubnlgCol);
-            return forreportTable;
+            return Pivot1Prekalkulacja.PivotData(NaglSubnlg, Nagl, ColumnDimentions);
         }
     }
     public class naglowkiPivota
@@ -385,8 +380,7 @@ namespace Reports
                 }
                 pivotTable.Rows.Add(dr1);
             }
-            DataTable forreportTable = pivotTable;
-            return forreportTable;
+            return pivotTable;
         }
     }
 }
