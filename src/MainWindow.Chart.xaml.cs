@@ -1164,9 +1164,9 @@ namespace Reports
                         if ((ValueXisNumeric) && (XaxeIsNumeric.IsChecked == true))
                         {
 
-                            // Numeric ticks are drawn every dx = 20 px. The +40 on each tick moves
-                            // it onto the X axis origin at 80 px. The first tick lands at 80 and
-                            // labels to (80 - 40) / sx... wait, the first label is 0 at xt = 40.
+                            // Numeric ticks are drawn every dx = 20 px. A tick at xt is drawn at
+                            // xt + 40 and labelled (xt - 40) / sx, the value plotted there; the
+                            // first one is one step right of the X axis origin at 80 px.
                             for (double xt = xanchorl + 40 - dx; xt <= (xanchorr) - 40; xt += dx)
                             {
                                 var a3 = new Point(

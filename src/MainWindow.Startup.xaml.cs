@@ -223,7 +223,7 @@ namespace Reports
             // Uses the same index-1 entry as the console line above.
             ConnectionString.Text = ConfigurationManager.ConnectionStrings[1].ConnectionString;
 
-            //here is the Directory part 1/3, this part is building the gui for the drirectory tree-part.1
+            //this part is building the gui for the drirectory tree
             MIVOLIX_catalogHierarchy.ItemsSource = MyTreeModel.Items;
 
             ListofParameters.Visibility = Visibility.Hidden;
@@ -263,7 +263,7 @@ namespace Reports
                     unionDirRepListsInDirectory.Add(new UnionDirRepLists("1"+_ReportsList.Id.ToString(),1,_ReportsList.Id,_ReportsList.ReportName,_ReportsList.Property,_ReportsList.Description,Convert.ToInt16(_ReportsList.IdGroupOfReports)));
                 }
 
-                // here is the Directory part 3/3, this part is building the gui for the Content of Drirectory(Directory and Reports)
+                // this part is building the gui for the Content of Drirectory(Directory and Reports)
 
 
                 MIVOLIX_contentOfDirectory.ItemsSource = unionDirRepListsInDirectory.FindAll(gNode => gNode.ParentID == 1);
