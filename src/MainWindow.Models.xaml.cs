@@ -12,8 +12,6 @@ using System.Reflection.Metadata;
 using Path = System.IO.Path;
 using System.Data.SqlClient;
 using System.Windows.Markup;
-using System.Windows.Documents;
-using static Reports.TreeViewModel;
 using System.Windows.Controls.Primitives;
 
 namespace Reports
