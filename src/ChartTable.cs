@@ -26,7 +26,6 @@ namespace Reports
         {
             List<ForSum> listForSum = new List<ForSum>();
             string columnFields = null;
-            double[] sumOfFields = new double[DataField.Count()];
             List<ForGrandTotals> listForGrandTotals = new List<ForGrandTotals>();
             DataTable _ReportTable = new DataTable();
             // Works on a snapshot of the default view, so the view's current sort and filter
@@ -57,7 +56,6 @@ namespace Reports
                     {
                         string format = "0";
 //-------------------------- Gdy wartość w wierszu źródłowym jest nullem
-                        int index_1 = _SourceTable.Columns.IndexOf(ColumnField);
                         if (_SourceRow.Field<object>(_SourceTable.Columns.IndexOf(ColumnField)) != null)
                         {
                             format = _SourceRow.Field<object>(_SourceTable.Columns.IndexOf(ColumnField)).ToString();

@@ -206,7 +206,6 @@ namespace Reports
                 ReportQueryEntities2 bazaGrupaRaportow = new ReportQueryEntities2();
                 long selectedItem = Convert.ToInt64(GroupsOfReportsList.SelectedValue.ToString());
                 MIVOLIX_Hierarchy_List sss = bazaGrupaRaportow.MIVOLIX_Hierarchy_List.Find(selectedItem);
-                int _GroupId = sss.Gid;
                 bazaGrupaRaportow.MIVOLIX_Hierarchy_List.Remove(sss);
                 bazaGrupaRaportow.SaveChanges();
 
@@ -756,7 +755,6 @@ namespace Reports
             // inputOrParam true marks the next parameter save as an insert; EditParameter_Click
             // sets it to false for an update.
             inputOrParam = true;
-            var selection = ParametersList.SelectedItem;
             ReportParameterIDTxtBox.Text = "";
             ParameterId.Text = "";
             ParameterNameTxtBox.Text = "";

@@ -312,8 +312,6 @@ namespace Reports
             {
                 if (ParametersList.SelectedItem != null)
                 {
-                    //read parameter index
-                    Object selectedParameterIndex = ParametersList.SelectedItem;
                     //select table Parameters from database
                     var dc = new ReportQueryEntities2();
 

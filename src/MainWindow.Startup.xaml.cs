@@ -241,12 +241,6 @@ namespace Reports
             {
                 ReportQueryEntities2 _context2 = new ReportQueryEntities2();
 
-                List<String> reportPropertyType = typeof(ReportsList).GetProperties().Select(a => a.Name).ToList();
-                IQueryable<String> parameterTypetype = _context2.ReportsLists.Select(cosik => cosik.ReportName);
-                
-                // The grouped view is built here but is not bound to any control in this method.
-                ListCollectionView ggv = new ListCollectionView((System.Collections.IList)_context2.ReportsLists.ToList());
-                ggv.GroupDescriptions.Add(new PropertyGroupDescription("GroupOfReports"));
                 // The in-memory copy feeds the report entries of the directory-content list.
                 ReportListInMemory = _context2.ReportsLists.ToList();           //used for ListofREports and more
 

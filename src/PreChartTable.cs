@@ -28,11 +28,6 @@ namespace Reports
         /// </summary>
         public DataTable PreChartTableData(string[] ColumnFields,  string[] DataField, string[] ColumnDimentions)
         {
-            
-            // dawne listy w miare moich możliwości pakome ręcznie wystaw.
-            List<ForSum> lista1 = new List<ForSum>();
-            List<ForGrandTotals> lista2 = new List<ForGrandTotals>();
-
             DataTable targetRecordForGrid = new DataTable();
 
             //lista ze zaznaczonych kolumn

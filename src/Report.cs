@@ -37,7 +37,6 @@ namespace Reports
         {
             List<ForSum> listForSum = new List<ForSum>();
             string columnFields = null;
-            double[] sumOfFields = new double[DataField.Count()];
             List<ForGrandTotals> listForGrandTotals = new List<ForGrandTotals>();
             DataTable ReportTable = new DataTable();
 

@@ -28,8 +28,6 @@ namespace Reports
         /// </summary>
         public DataTable prePivotData(string[] ColumnFields, string[] DataField, string[] ColumnDimentions)
         {
-            List<ForSum> data = new List<ForSum>();
-            List<ForGrandTotals> results = new List<ForGrandTotals>();
             DataTable pivotTable = new DataTable();
             // Copies the default view, so any sort or filter set on it is applied, and reordering
             // the copy never touches the source table's rows.
@@ -348,9 +346,6 @@ namespace Reports
         /// </summary>
         public DataTable ExtractData(string[] ColumnFields, string[] DataField)
         {
-            List<ForSum> data = new List<ForSum>();
-            double[] ValuesToSumT = new double[DataField.Count()];
-            List<ForGrandTotals> results = new List<ForGrandTotals>();
             DataTable pivotTable = new DataTable();
             List<DataRow> list = Extract_SourceTable.DefaultView.ToTable().AsEnumerable().ToList();
             int[] order = new int[ColumnFields.Count()];
