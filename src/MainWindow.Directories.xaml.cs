@@ -55,13 +55,13 @@ namespace Reports
                 outputdt.Columns.Add("level", typeof(Int64));
 
 
-                List<MIVOLIX_Hierarchy> ListitemorTodelete = new List<MIVOLIX_Hierarchy>();
+                List<MIVOLIX_Hierarchy> ListItemsToDelete = new List<MIVOLIX_Hierarchy>();
                 // Build your output table
                 foreach (var item in selection)
                 {
                     // The selected folder itself goes first in the delete list; its stored parent
                     // here is its own Id, but only Gid is used when deleting.
-                    ListitemorTodelete.Add(new MIVOLIX_Hierarchy(item.Gid, item.Name, IdDirectoryToDelete));
+                    ListItemsToDelete.Add(new MIVOLIX_Hierarchy(item.Gid, item.Name, IdDirectoryToDelete));
                     DataRow destRow = outputdt.NewRow();
                     destRow["Gid"] = item.Gid;
                     destRow["Gname"] = item.Name;
@@ -80,7 +80,7 @@ namespace Reports
                 do
                 {
                     level = level + 1;
-                    var z = from itemsInputDT in tree.AsEnumerable()
+                    var children = from itemsInputDT in tree.AsEnumerable()
                             join itemSub in outputdt.AsEnumerable()
                             on itemsInputDT.Field<Int64>("GparentId")
                             equals itemSub.Field<Int64>("Gid")
@@ -91,23 +91,23 @@ namespace Reports
                                 Gid = itemsInputDT.Field<Int64>("Gid"),
                                 Name = itemsInputDT.Field<string>("Gname"),
 
-                                tree = itemsInputDT.Field<Int64>("GparentId"),
+                                GparentId = itemsInputDT.Field<Int64>("GparentId"),
                                 parentname = itemSub.Field<string>("Gname"),
-                                rcnt = level
+                                level = level
                             };
-                    hasrows = z.Count();
+                    hasrows = children.Count();
 
-                    foreach (var x in z)
+                    foreach (var x in children)
                     {
                         Console.WriteLine("usun" + x.Name);
-                        ListitemorTodelete.Add(new MIVOLIX_Hierarchy(x.Gid, x.Name, x.tree));
+                        ListItemsToDelete.Add(new MIVOLIX_Hierarchy(x.Gid, x.Name, x.GparentId));
 
                         DataRow destRow = outputdt.NewRow();
                         destRow["Gid"] = x.Gid;
                         destRow["Gname"] = x.Name;
-                        destRow["GparentId"] = x.tree;
+                        destRow["GparentId"] = x.GparentId;
                         destRow["GparentName"] = x.parentname;
-                        destRow["level"] = x.rcnt;
+                        destRow["level"] = x.level;
 
                         outputdt.Rows.Add(destRow);
 
@@ -120,7 +120,7 @@ namespace Reports
 
                 using (var context = new ReportQueryEntities2())
                 {
-                    foreach (MIVOLIX_Hierarchy items in ListitemorTodelete)
+                    foreach (MIVOLIX_Hierarchy items in ListItemsToDelete)
                     {
                         // Rows already gone from the database are skipped, so a stale in-memory
                         // list does not stop the delete.
@@ -214,7 +214,7 @@ namespace Reports
                     outputdt.Columns.Add("NewGid", typeof(Int64));
                     outputdt.Columns.Add("NewGparentId", typeof(Int64));
 
-                    List<MIVOLIX_Hierarchy> ListitemorTocopy = new List<MIVOLIX_Hierarchy>();
+                    List<MIVOLIX_Hierarchy> ListItemsToCopy = new List<MIVOLIX_Hierarchy>();
                     // Build your output table
                     foreach (var item in selection)
                     {
@@ -222,7 +222,7 @@ namespace Reports
                         // MIVOLIX_Hierarchy_List holds every Id in use.
                         Int64 tempGid = this.MIVOLIX_Hierarchy_List.Max(z => z.Gid) + 1;
 
-                        ListitemorTocopy.Add(new MIVOLIX_Hierarchy(tempGid, item.Name, ID));
+                        ListItemsToCopy.Add(new MIVOLIX_Hierarchy(tempGid, item.Name, ID));
                         DataRow destRow = outputdt.NewRow();
                         destRow["Gid"] = item.Gid;
                         destRow["Gname"] = item.Name;
@@ -254,7 +254,7 @@ namespace Reports
                         level = level + 1;
 
 
-                        var z = from itemsInputDT in tree.AsEnumerable()
+                        var children = from itemsInputDT in tree.AsEnumerable()
                                 join itemSub in outputdt.AsEnumerable()
                                 on itemsInputDT.Field<Int64>("GparentId")
                                 equals itemSub.Field<Int64>("Gid")
@@ -265,27 +265,27 @@ namespace Reports
                                     Gid = itemsInputDT.Field<Int64>("Gid"),
                                     Name = itemsInputDT.Field<string>("Gname"),
 
-                                    tree = itemsInputDT.Field<Int64>("GparentId"),
+                                    GparentId = itemsInputDT.Field<Int64>("GparentId"),
                                     parentname = itemSub.Field<string>("Gname"),
-                                    rcnt = level,
+                                    level = level,
                                     NewGparentId = itemSub.Field<Int64>("NewGid")
                                 };
-                        hasrows = z.Count();
+                        hasrows = children.Count();
 
-                        foreach (var x in z)
+                        foreach (var x in children)
                         {
                             // Each further copy takes the next Id after the largest one assigned
                             // so far in this copy. For example, if the maximum is 40, the root
                             // copy gets 41 and its children get 42, 43 and so on.
-                            Int64 tempGid = ListitemorTocopy.Max(g => g.Gid) + 1;
-                            ListitemorTocopy.Add(new MIVOLIX_Hierarchy(tempGid, x.Name, Convert.ToInt64(x.NewGparentId)));
+                            Int64 tempGid = ListItemsToCopy.Max(g => g.Gid) + 1;
+                            ListItemsToCopy.Add(new MIVOLIX_Hierarchy(tempGid, x.Name, Convert.ToInt64(x.NewGparentId)));
 
                             DataRow destRow = outputdt.NewRow();
                             destRow["Gid"] = x.Gid;
                             destRow["Gname"] = x.Name;
-                            destRow["GparentId"] = x.tree;
+                            destRow["GparentId"] = x.GparentId;
                             destRow["GparentName"] = x.parentname;
-                            destRow["level"] = x.rcnt;
+                            destRow["level"] = x.level;
                             destRow["NewGid"] = tempGid;
                             destRow["NewGparentId"] = Convert.ToInt64(x.NewGparentId);
                             outputdt.Rows.Add(destRow);
@@ -305,11 +305,11 @@ namespace Reports
 
                     // The in-memory list is extended before saving, so later copies compute new
                     // Ids above these.
-                    this.MIVOLIX_Hierarchy_List.AddRange(ListitemorTocopy);
+                    this.MIVOLIX_Hierarchy_List.AddRange(ListItemsToCopy);
 
                     using (var context = new ReportQueryEntities2())
                     {
-                        foreach (MIVOLIX_Hierarchy items in ListitemorTocopy)
+                        foreach (MIVOLIX_Hierarchy items in ListItemsToCopy)
                         {
                             // Ids are assigned here rather than by the database and narrowed to
                             // int.
@@ -393,13 +393,13 @@ namespace Reports
         private void editableTextBoxHeader_LostFocus(object sender, RoutedEventArgs e)
         {
             // The name is saved to the node behind the text box that lost focus.
-            var IdEdited = (NodeViewModel)((TextBox)sender).DataContext;
+            var editedNode = (NodeViewModel)((TextBox)sender).DataContext;
 
-            var myStr = ((TextBox)sender).Text;
+            var newName = ((TextBox)sender).Text;
 
-            IdEdited.Name = myStr;
+            editedNode.Name = newName;
             
-            IdEdited.Edit = false;
+            editedNode.Edit = false;
             //update db
 
             using (var context = new ReportQueryEntities2())
@@ -407,15 +407,15 @@ namespace Reports
                 // The database row is updated first and the in-memory MIVOLIX_Hierarchy_List entry
                 // second, so both views show the new name; Find returns null if the row was
                 // removed meanwhile, which throws here.
-                context.MIVOLIX_Hierarchy_List.Find(IdEdited.Id).Gname = myStr;
+                context.MIVOLIX_Hierarchy_List.Find(editedNode.Id).Gname = newName;
                 context.SaveChanges();
-                if (this.MIVOLIX_Hierarchy_List.Where(x => x.Gid == IdEdited.Id).Count()>0)
+                if (this.MIVOLIX_Hierarchy_List.Where(x => x.Gid == editedNode.Id).Count()>0)
                 {
-                    this.MIVOLIX_Hierarchy_List.Find(x => x.Gid == IdEdited.Id).Gname = myStr;
+                    this.MIVOLIX_Hierarchy_List.Find(x => x.Gid == editedNode.Id).Gname = newName;
                 }
             }
 
-            System.Console.WriteLine("sender " + sender.GetType().Name + " " + IdEdited.Name );
+            System.Console.WriteLine("sender " + sender.GetType().Name + " " + editedNode.Name );
             RefreshContentOfDirectory();
 
             
@@ -506,8 +506,8 @@ namespace Reports
                 // The report found here is the tracked instance; Add on it below relies on Entity
                 // Framework treating it as a new row so that SaveChanges inserts a copy rather
                 // than moving the original.
-                var columnOFOriginReport = cntxNewReport.ReportsLists.Find(selectedReportIDToPaste);
-                var GroupOfReportIDOrigin = columnOFOriginReport.Id;
+                var originReport = cntxNewReport.ReportsLists.Find(selectedReportIDToPaste);
+                var originReportID = originReport.Id;
 
 
                 var GroupOfReportID = currentDispayedDirectoryID;
@@ -516,13 +516,13 @@ namespace Reports
                 if (cntxNewReport.MIVOLIX_Hierarchy_List.
                                  Where(s => s.Gid == GroupOfReportID).Count() > 0)
                 {
-                    columnOFOriginReport.IdGroupOfReports = cntxNewReport.MIVOLIX_Hierarchy_List.
+                    originReport.IdGroupOfReports = cntxNewReport.MIVOLIX_Hierarchy_List.
                                  Where(s => s.Gid == GroupOfReportID).First().Gid;
-                    columnOFOriginReport.GroupOfReports = cntxNewReport.MIVOLIX_Hierarchy_List.
+                    originReport.GroupOfReports = cntxNewReport.MIVOLIX_Hierarchy_List.
                                  Where(s => s.Gid == GroupOfReportID).First().Gname;
                 }
 
-                var addedReport = cntxNewReport.ReportsLists.Add(columnOFOriginReport);
+                var addedReport = cntxNewReport.ReportsLists.Add(originReport);
                 // Id is read before SaveChanges, so this is the value the entity held at that
                 // moment, not necessarily the key the database assigns on insert.
                 var addedReportID = addedReport.Id;
@@ -546,7 +546,7 @@ namespace Reports
 
                 foreach (Parameter parameter in parameterToCopy)
                 {
-                    parameter.IDReport = columnOFOriginReport.Id;
+                    parameter.IDReport = originReport.Id;
                     cntxNewReport.Parameters.Add(parameter);
 
                     // SaveChanges runs once per parameter, so a failure midway leaves the earlier
@@ -579,11 +579,11 @@ namespace Reports
 
                 this.MIVOLIX_contentOfDirectory.ItemsSource
                             = this.unionDirRepListsInDirectory.FindAll(gNode => gNode.ParentID ==
-                            columnOFOriginReport.IdGroupOfReports);
+                            originReport.IdGroupOfReports);
 
                 //przenioslem sie do current directory
-                currentSelectedDirectoryID = Convert.ToInt16(MIVOLIX_Hierarchy_List.First(gNode => gNode.Gid == columnOFOriginReport.IdGroupOfReports).GparentId);
-                currentDispayedDirectoryID = Convert.ToInt16(columnOFOriginReport.IdGroupOfReports);
+                currentSelectedDirectoryID = Convert.ToInt16(MIVOLIX_Hierarchy_List.First(gNode => gNode.Gid == originReport.IdGroupOfReports).GparentId);
+                currentDispayedDirectoryID = Convert.ToInt16(originReport.IdGroupOfReports);
                 PasteReport.Foreground = System.Windows.Media.Brushes.Gray;
 
 

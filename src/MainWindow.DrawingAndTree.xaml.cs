@@ -281,8 +281,8 @@ namespace Reports
                 }
                 // The text is written in code page 1254, not Unicode; characters outside that code
                 // page become replacement characters.
-                var Unicode = Encoding.GetEncoding(1254);
-                byte[] output = Unicode.GetBytes(stOutput);
+                var encoding = Encoding.GetEncoding(1254);
+                byte[] output = encoding.GetBytes(stOutput);
                 // FileMode.Create overwrites an existing file. The .xls file holds tab-separated
                 // text, not a binary workbook.
                 FileStream fs = new FileStream(filename, FileMode.Create);
@@ -299,10 +299,10 @@ namespace Reports
             // Convert.ToInt64 turns a missing selection (null) into 0, which a Gid will not
             // normally match.
             Int64 selectedID = Convert.ToInt64(MIVOLIX_catalogHierarchy.SelectedValue);
-            NodeViewModel o = MyTreeModel.Items.First(delegate(NodeViewModel i) { return i.Id > 0; });
+            NodeViewModel root = MyTreeModel.Items.First(delegate(NodeViewModel i) { return i.Id > 0; });
             // Old children are detached from the root before nodesList is cleared, so the rebuilt
             // tree does not keep stale nodes.
-            o.Children.Clear();
+            root.Children.Clear();
             MIVOLIX_Hierarchy_List.Clear();
             nodesList.First(delegate(NodeViewModel gNode) { return gNode.Id > 0; }).Children.Clear();
             nodesList.Clear();
@@ -352,9 +352,9 @@ namespace Reports
                 dr["level"] = 0;
                 Final.Rows.Add(dr);
 
-                // The existing root node o is added once per top-level row rather than building a
+                // The existing root node is added once per top-level row rather than building a
                 // new node, so level-1 children are found and hung under it through its Id.
-                nodesList.Add(o);
+                nodesList.Add(root);
                 Console.WriteLine("listNode " + item.Gname);
             }
             // Each pass attaches one depth: roots sit in Final at level 0, their children come in
@@ -405,7 +405,7 @@ namespace Reports
 
                     // The parent must already be in nodesList, or Find returns null and this
                     // throws. Working one level at a time adds every parent before its children;
-                    // the first level depends on o carrying the matching Id.
+                    // the first level depends on root carrying the matching Id.
                     nodesList.Find(gNode => gNode.Id == itemInd.GparentId).Children.Add(nodesList.Last());
                 }
  
@@ -442,9 +442,9 @@ namespace Reports
         private void ExpandAllDirTree_Click(object sender, RoutedEventArgs e)
         {
             Int64 selectedID = Convert.ToInt64(MIVOLIX_catalogHierarchy.SelectedValue);
-            NodeViewModel o = MyTreeModel.Items.First(delegate(NodeViewModel i) { return i.Id > 0; });
-            o.Children.Clear();
-            o.Expand = true;
+            NodeViewModel root = MyTreeModel.Items.First(delegate(NodeViewModel i) { return i.Id > 0; });
+            root.Children.Clear();
+            root.Expand = true;
             MIVOLIX_Hierarchy_List.Clear();
             nodesList.First(delegate(NodeViewModel gNode) { return gNode.Id > 0; }).Children.Clear();
             nodesList.Clear();
@@ -494,7 +494,7 @@ namespace Reports
                 dr["level"] = 0;
                 Final.Rows.Add(dr);
 
-                nodesList.Add(o);
+                nodesList.Add(root);
                 Console.WriteLine("listNode " + item.Gname);
             }
             long level = 0;
@@ -582,7 +582,7 @@ namespace Reports
                     MIVOLIX_Hierarchy_List.Add(new MIVOLIX_Hierarchy(Convert.ToInt64(NewDirectory.Gid), NewDirectory.Gname, Convert.ToInt64(NewDirectory.GparentId)));
                     // Edit = true opens the new folder ready for renaming, and expanding the
                     // parent keeps it in view.
-                    NodeViewModel cloneRoot = new NodeViewModel
+                    NodeViewModel newNode = new NodeViewModel
                     {
                         Id = NewDirectory.Gid,
                         Name = "New Directory",
@@ -593,9 +593,9 @@ namespace Reports
                         
                     // The selected node must be in nodesList, or Find returns null and this
                     // throws.
-                    nodesList.Find(gNode => gNode.Id == parentID).Children.Add(cloneRoot);
+                    nodesList.Find(gNode => gNode.Id == parentID).Children.Add(newNode);
                     nodesList.Find(gNode => gNode.Id == parentID).Expand = true;
-                    nodesList.Add(cloneRoot);
+                    nodesList.Add(newNode);
                     Console.WriteLine("expanded?" + nodesList.Find(gNode => gNode.Id == parentID).Expand + nodesList.Find(gNode => gNode.Id == parentID).Name);
                     RefreshContentOfDirectory();
                 }
@@ -621,7 +621,7 @@ namespace Reports
                 report_query.SaveChanges();
                 
                 // New dir node is added in treeView model
-                NodeViewModel cloneRoot = new NodeViewModel
+                NodeViewModel newNode = new NodeViewModel
                 {
                     Id = NewDirectory.Gid,
                     Name = "New Directory",
@@ -630,10 +630,10 @@ namespace Reports
                     Children = new ObservableCollection<NodeViewModel>()
                 };
                 
-                nodesList.Find(gNode => gNode.Id == parentID).Children.Add(cloneRoot);
+                nodesList.Find(gNode => gNode.Id == parentID).Children.Add(newNode);
                 MIVOLIX_Hierarchy_List.Add(new MIVOLIX_Hierarchy(Convert.ToInt64(NewDirectory.Gid), NewDirectory.Gname, Convert.ToInt64(NewDirectory.GparentId)));
 
-                nodesList.Add(cloneRoot);
+                nodesList.Add(newNode);
 
                 // The combined list is rebuilt from scratch. The prefix "2" marks folders and "1"
                 // marks reports, so keys never collide across the two: folder 15 becomes "215" and
@@ -658,10 +658,10 @@ namespace Reports
         {
             if (MIVOLIX_catalogHierarchy.SelectedValue != null)
             {
-                Int64 parentID = Convert.ToInt64(MIVOLIX_catalogHierarchy.SelectedValue);
+                Int64 selectedID = Convert.ToInt64(MIVOLIX_catalogHierarchy.SelectedValue);
                 // Setting Edit switches the selected node into rename mode; the selection must be
                 // in nodesList, or Find returns null and this throws.
-                nodesList.Find(gNode => gNode.Id == parentID).Edit = true;
+                nodesList.Find(gNode => gNode.Id == selectedID).Edit = true;
             }
             else
                 MessageBox.Show("Please select the node first!");

@@ -40,8 +40,8 @@ namespace Reports
                             var context = new ReportQueryEntities2();
                             // This strips the one-character tag and parses the rest as the key
                             // passed to Find. For example, "142" becomes 42.
-                            var first = Convert.ToInt64(MIVOLIX_contentOfDirectory.SelectedValue.ToString().Substring(1, MIVOLIX_contentOfDirectory.SelectedValue.ToString().Length - 1));
-                            var original = context.ReportsLists.Find(first);
+                            var reportId = Convert.ToInt64(MIVOLIX_contentOfDirectory.SelectedValue.ToString().Substring(1, MIVOLIX_contentOfDirectory.SelectedValue.ToString().Length - 1));
+                            var original = context.ReportsLists.Find(reportId);
 
                             ReportIDTxtBox.Text = original.Id.ToString();
                             ReportNameTxtBox.Text = original.ReportName;
@@ -209,7 +209,7 @@ namespace Reports
         {
             Configuration conf = ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None);
             ConnectionStringsSection conSec = conf.ConnectionStrings;
-            ConnectionStringSettings consec =
+            ConnectionStringSettings connectionSetting =
                        ConfigurationManager.ConnectionStrings[1];
 
             // Loaded configuration elements are read-only. Clearing the private "_readOnly" flag
@@ -217,9 +217,9 @@ namespace Reports
             // text at once.
             FieldInfo fi = typeof(ConfigurationElement).GetField(
           "_readOnly", BindingFlags.Instance | BindingFlags.NonPublic);
-            fi.SetValue(consec, false);
-            consec.ConnectionString = ConnectionString.Text;
-            conSec.ConnectionStrings[consec.Name].ConnectionString = ConnectionString.Text;
+            fi.SetValue(connectionSetting, false);
+            connectionSetting.ConnectionString = ConnectionString.Text;
+            conSec.ConnectionStrings[connectionSetting.Name].ConnectionString = ConnectionString.Text;
 
             // Modified mode writes only the changed settings back to the executable's config file.
             conf.Save(ConfigurationSaveMode.Modified);
@@ -282,15 +282,15 @@ namespace Reports
 
                 var query = _dt.AsEnumerable();
 
-                foreach (var filtriTEM in tempFiltersList)
+                foreach (var filterItem in tempFiltersList)
                 {
-                    if (_dt.Columns.Contains(filtriTEM.attributName))
+                    if (_dt.Columns.Contains(filterItem.attributName))
                     {
                         // Each Where adds a condition on one column, so filters on several columns
                         // combine as AND. The query is deferred. Each lambda holds its own filter
                         // item, so clearing the lists before the enumeration below does not affect
                         // the result.
-                        query = query.Where(r => filtriTEM.attributeValueList.Contains(r[filtriTEM.attributName].ToString()));
+                        query = query.Where(r => filterItem.attributeValueList.Contains(r[filterItem.attributName].ToString()));
 
                     }
 
@@ -383,9 +383,9 @@ namespace Reports
                 }
                 combobox.ItemsSource = filtersItems.ToList().Distinct().OrderBy(o => o.Name); //uloz filtre do Comboboxu
             }
-            catch (Exception ex1)
+            catch (Exception ex)
             {
-                MessageBox.Show(ex1.Message);
+                MessageBox.Show(ex.Message);
             }
 
             // Orange marks that filter choices are pending and not yet applied. The apply handler
@@ -410,11 +410,11 @@ namespace Reports
             {
 
 
-                foreach (CheckedListItem item1 in combobox.Items.OfType<CheckedListItem>())
+                foreach (CheckedListItem item in combobox.Items.OfType<CheckedListItem>())
                 {
-                    if (item1.IsChecked == true)
+                    if (item.IsChecked == true)
                     {
-                        upravenyList.Add(item1.Name.ToString());
+                        upravenyList.Add(item.Name.ToString());
 
                     }
                 }
@@ -447,16 +447,16 @@ namespace Reports
                     // every item. Other checkboxes change only themselves.
                     if (chk.Content.ToString() == "~All")
                     {
-                        foreach (CheckedListItem item2 in this.filtersItems)
+                        foreach (CheckedListItem item in this.filtersItems)
                         {
-                            item2.IsChecked = true;
+                            item.IsChecked = true;
                         }
                     }
                 }
             }
-            catch (Exception ex2)
+            catch (Exception ex)
             {
-                MessageBox.Show(ex2.Message);
+                MessageBox.Show(ex.Message);
             }
         }
 
@@ -469,16 +469,16 @@ namespace Reports
                 {
                     if (chk.Content.ToString() == "~All")
                     {
-                        foreach (CheckedListItem item3 in this.filtersItems)
+                        foreach (CheckedListItem item in this.filtersItems)
                         {
-                            item3.IsChecked = false;
+                            item.IsChecked = false;
                         }
                     }
                 }
             }
-            catch (Exception ex3)
+            catch (Exception ex)
             {
-                MessageBox.Show(ex3.Message);
+                MessageBox.Show(ex.Message);
             }
         }
 

@@ -63,9 +63,9 @@ namespace Reports
 
                         // The list view is rebuilt from the database so the new report shows up
                         // grouped under its GroupOfReports name.
-                        var tmp = new ListCollectionView(bazaReport.ReportsLists.ToList());
-                        tmp.GroupDescriptions.Add(new PropertyGroupDescription("GroupOfReports"));
-                        ReportList.ItemsSource = tmp;
+                        var reportsView = new ListCollectionView(bazaReport.ReportsLists.ToList());
+                        reportsView.GroupDescriptions.Add(new PropertyGroupDescription("GroupOfReports"));
+                        ReportList.ItemsSource = reportsView;
 
                         ReportListInMemory = bazaReport.ReportsLists.ToList();
                     }
@@ -86,39 +86,39 @@ namespace Reports
                     long selectedItem = Convert.ToInt64(MIVOLIX_contentOfDirectory.SelectedValue.ToString().Substring(1, MIVOLIX_contentOfDirectory.SelectedValue.ToString().Length - 1));
 
                     ReportQueryEntities2 bazaReport = new ReportQueryEntities2();
-                    ReportsList ttt = bazaReport.ReportsLists.Find(selectedItem);
-                    int _IDReport = ttt?.Id ?? 0;
+                    ReportsList report = bazaReport.ReportsLists.Find(selectedItem);
+                    int _IDReport = report?.Id ?? 0;
 
-                    if (ttt != null)
+                    if (report != null)
                     {
                         try
                         {
-                            ttt.ReportName = ReportNameTxtBox.Text;
-                            ttt.Description = ReportDescriptionTxtBox.Text;
-                            ttt.DataSet = ReportQueryTxtBox.Text;
-                            ttt.Server = ReportServerTxtBox.Text;
-                            ttt.Database = ReportDatabaseTxtBox.Text;
-                            ttt.User = ReportUserTxtBox.Text;
-                            ttt.Password = ReportPassswordTxtBox.Password;
-                            ttt.Property = ShowAsChart.IsChecked == true ? "Chart" : "";
-                            ttt.IntegratedWindowsAuthentication = IntegratedWindowsAuthentication.IsChecked == true;
+                            report.ReportName = ReportNameTxtBox.Text;
+                            report.Description = ReportDescriptionTxtBox.Text;
+                            report.DataSet = ReportQueryTxtBox.Text;
+                            report.Server = ReportServerTxtBox.Text;
+                            report.Database = ReportDatabaseTxtBox.Text;
+                            report.User = ReportUserTxtBox.Text;
+                            report.Password = ReportPassswordTxtBox.Password;
+                            report.Property = ShowAsChart.IsChecked == true ? "Chart" : "";
+                            report.IntegratedWindowsAuthentication = IntegratedWindowsAuthentication.IsChecked == true;
                             int GroupOfReportID = Convert.ToInt16(GroupOfReportsCombTextBox.Text.Substring(0, GroupOfReportsCombTextBox.Text.IndexOf(".")));
                             if (bazaReport.MIVOLIX_Hierarchy_List.Where(s => s.Gid == GroupOfReportID).Count() > 0)
                             {
-                                ttt.IdGroupOfReports = bazaReport.MIVOLIX_Hierarchy_List.Where(s => s.Gid == GroupOfReportID).First().Gid;
-                                ttt.GroupOfReports = bazaReport.MIVOLIX_Hierarchy_List.Where(s => s.Gid == GroupOfReportID).First().Gname;
+                                report.IdGroupOfReports = bazaReport.MIVOLIX_Hierarchy_List.Where(s => s.Gid == GroupOfReportID).First().Gid;
+                                report.GroupOfReports = bazaReport.MIVOLIX_Hierarchy_List.Where(s => s.Gid == GroupOfReportID).First().Gname;
                             }
                             else
                             {
                                 // An unknown group clears the group ID, but the previous
                                 // GroupOfReports name is kept.
-                                ttt.IdGroupOfReports = null;
+                                report.IdGroupOfReports = null;
                             }
                             bazaReport.SaveChanges();
 
-                            var tmp = new ListCollectionView(bazaReport.ReportsLists.ToList());
-                            tmp.GroupDescriptions.Add(new PropertyGroupDescription("GroupOfReports"));
-                            ReportList.ItemsSource = tmp;
+                            var reportsView = new ListCollectionView(bazaReport.ReportsLists.ToList());
+                            reportsView.GroupDescriptions.Add(new PropertyGroupDescription("GroupOfReports"));
+                            ReportList.ItemsSource = reportsView;
 
                             ReportListInMemory = bazaReport.ReportsLists.ToList();
                            
@@ -185,13 +185,13 @@ namespace Reports
             {
                 ReportQueryEntities2 bazaGrupaRaportow = new ReportQueryEntities2();
                 long selectedItem = Convert.ToInt64(GroupsOfReportsList.SelectedValue.ToString());
-                MIVOLIX_Hierarchy_List sss = bazaGrupaRaportow.MIVOLIX_Hierarchy_List.Find(selectedItem);
-                IdGroupOfReports.Text = sss.Gid.ToString();
-                GroupOfReportsName.Text = sss.Gname;
-                GroupOfReportsProperty.Text = sss.PropertyString;
+                MIVOLIX_Hierarchy_List selectedGroup = bazaGrupaRaportow.MIVOLIX_Hierarchy_List.Find(selectedItem);
+                IdGroupOfReports.Text = selectedGroup.Gid.ToString();
+                GroupOfReportsName.Text = selectedGroup.Gname;
+                GroupOfReportsProperty.Text = selectedGroup.PropertyString;
                 // The field labelled Description holds the parent group ID, and saving parses it
                 // back with Int32.Parse.
-                GroupOfReportsDescription.Text = sss.GparentId.ToString();
+                GroupOfReportsDescription.Text = selectedGroup.GparentId.ToString();
             }
             GroupOfReportsName.Background = Brushes.LightYellow;
             GroupOfReportsProperty.Background = Brushes.LightYellow;
@@ -205,8 +205,8 @@ namespace Reports
             {
                 ReportQueryEntities2 bazaGrupaRaportow = new ReportQueryEntities2();
                 long selectedItem = Convert.ToInt64(GroupsOfReportsList.SelectedValue.ToString());
-                MIVOLIX_Hierarchy_List sss = bazaGrupaRaportow.MIVOLIX_Hierarchy_List.Find(selectedItem);
-                bazaGrupaRaportow.MIVOLIX_Hierarchy_List.Remove(sss);
+                MIVOLIX_Hierarchy_List selectedGroup = bazaGrupaRaportow.MIVOLIX_Hierarchy_List.Find(selectedItem);
+                bazaGrupaRaportow.MIVOLIX_Hierarchy_List.Remove(selectedGroup);
                 bazaGrupaRaportow.SaveChanges();
 
                 GroupsOfReportsList.ItemsSource = null;
@@ -244,15 +244,15 @@ namespace Reports
                         ReportQueryEntities2 bazaGrupaRaportow = new ReportQueryEntities2();
 
                         long selectedItem = Convert.ToInt64(GroupsOfReportsList.SelectedValue.ToString());
-                        MIVOLIX_Hierarchy_List sss = bazaGrupaRaportow.MIVOLIX_Hierarchy_List.Find(selectedItem);
-                        int _GroupId = sss.Gid;
+                        MIVOLIX_Hierarchy_List selectedGroup = bazaGrupaRaportow.MIVOLIX_Hierarchy_List.Find(selectedItem);
+                        int _GroupId = selectedGroup.Gid;
                         Console.WriteLine("to tu" + _GroupId.ToString());
 
-                        if (sss != null)
+                        if (selectedGroup != null)
                         {
-                            sss.Gname = GroupOfReportsName.Text;
-                            sss.PropertyString = GroupOfReportsProperty.Text;
-                            sss.GparentId = Int32.Parse(GroupOfReportsDescription.Text);
+                            selectedGroup.Gname = GroupOfReportsName.Text;
+                            selectedGroup.PropertyString = GroupOfReportsProperty.Text;
+                            selectedGroup.GparentId = Int32.Parse(GroupOfReportsDescription.Text);
                             bazaGrupaRaportow.SaveChanges();
 
                             GroupsOfReportsList.ItemsSource = null;
@@ -317,10 +317,10 @@ namespace Reports
                             // Each attribute gets a subtotal checkbox entry, checked by default.
                             // Its position in SubtotalsAttribut is the number matched against the
                             // Format column in Refresh.
-                            CheckedListItem q = new CheckedListItem();
-                        q.Name = p.ToString();
-                            q.IsChecked = true;
-                            SubtotalsAttribut.Add(q);
+                            CheckedListItem subtotal = new CheckedListItem();
+                        subtotal.Name = p.ToString();
+                            subtotal.IsChecked = true;
+                            SubtotalsAttribut.Add(subtotal);
                             // Resetting ItemsSource to null before reassigning makes the ListBox
                             // pick up the changed list.
                             ListBoxml.ItemsSource = null;
@@ -554,16 +554,16 @@ namespace Reports
                 // window is initialised.
                 if (!this.IsInitialized)
                     return;
-                var FileItem = (e.OriginalSource as CheckBox);
+                var checkBox = (e.OriginalSource as CheckBox);
 
-                if (FileItem != null)
-                    foreach (var menuItemCheckbox in SubtotalsAttribut)
+                if (checkBox != null)
+                    foreach (var subtotal in SubtotalsAttribut)
                     {
                         // A CheckBox is matched to its subtotal entry by the control's Name, so
                         // each checkbox's Name must equal the column name.
-                        if (menuItemCheckbox.Name == FileItem.Name.ToString())
+                        if (subtotal.Name == checkBox.Name.ToString())
                         {
-                            menuItemCheckbox.IsChecked = true;
+                            subtotal.IsChecked = true;
                             break;
                         }
 
@@ -583,12 +583,12 @@ namespace Reports
             {
                 if (!this.IsInitialized) return;
 
-                var FileItem = e.OriginalSource as CheckBox;
-                foreach (var menuItemCheckbox in SubtotalsAttribut)
+                var checkBox = e.OriginalSource as CheckBox;
+                foreach (var subtotal in SubtotalsAttribut)
                 {
-                    if (menuItemCheckbox.Name == FileItem.Name.ToString())
+                    if (subtotal.Name == checkBox.Name.ToString())
                     {
-                        menuItemCheckbox.IsChecked = false;
+                        subtotal.IsChecked = false;
                         break;
                     }
                 }
@@ -608,8 +608,8 @@ namespace Reports
             string[] names2 = Values.Items.Cast<string>().ToArray();
             string[] MyUnionList = names.Union(names2).ToArray();
 
-            Extract dem = new Extract(_dt);
-            dglista.ItemsSource = dem.ExtractData(MyUnionList, names2).DefaultView;
+            Extract extract = new Extract(_dt);
+            dglista.ItemsSource = extract.ExtractData(MyUnionList, names2).DefaultView;
             dglista.UpdateLayout();
             if (dglista.Columns.Count() > 0)
             {
@@ -775,9 +775,9 @@ namespace Reports
             {
                 int selIdParameter = Convert.ToInt32(ParametersList.SelectedValue.ToString());
 
-                ReportQueryEntities2 aaa = new ReportQueryEntities2();
+                ReportQueryEntities2 context = new ReportQueryEntities2();
                 // First throws if the selected ID no longer exists in Parameters.
-                Parameter ParameterTemp = aaa.Parameters.Where(x => x.idParameter == selIdParameter).First();
+                Parameter ParameterTemp = context.Parameters.Where(x => x.idParameter == selIdParameter).First();
 
                 ReportParameterIDTxtBox.Text = ParameterTemp.IDReport.ToString();
                 ParameterId.Text = ParameterTemp.idParameter.ToString();

@@ -65,9 +65,9 @@ namespace Reports
                     // fails, the old layout is already gone and the stored layout is only partly
                     // rewritten.
                     var AssigmentsToDelete = dc.AttribAssigns.Where(s => s.IdReport == currentReport.Id);
-                    foreach (AttribAssign aa in AssigmentsToDelete)
+                    foreach (AttribAssign assignment in AssigmentsToDelete)
                     {
-                        dc.AttribAssigns.Remove(aa);
+                        dc.AttribAssigns.Remove(assignment);
                     }
 
                     dc.SaveChanges();
@@ -180,9 +180,9 @@ namespace Reports
                 using (var dc = new ReportQueryEntities2())
                 {
                     var AssigmentsToDelete = dc.AttribAssigns.Where(s => s.IdReport == currentReport.Id);
-                    foreach (AttribAssign aa in AssigmentsToDelete)
+                    foreach (AttribAssign assignment in AssigmentsToDelete)
                     {
-                        dc.AttribAssigns.Remove(aa);
+                        dc.AttribAssigns.Remove(assignment);
                     }
 
                     dc.SaveChanges();
@@ -498,29 +498,29 @@ namespace Reports
         }
         private void ParameterTypeComb_Loaded(object sender, RoutedEventArgs e)
         {
-            List<string> _fontFamilies = new List<string>();
-            _fontFamilies.Add("Text");
-            _fontFamilies.Add("Decimal");
-            _fontFamilies.Add("Int");
-            _fontFamilies.Add("Bit");
-            _fontFamilies.Add("Date");
-            _fontFamilies.Add("Real");
-            _fontFamilies.Add("DateTime");
-            ParameterTypeComb.ItemsSource = _fontFamilies;
+            List<string> _parameterTypes = new List<string>();
+            _parameterTypes.Add("Text");
+            _parameterTypes.Add("Decimal");
+            _parameterTypes.Add("Int");
+            _parameterTypes.Add("Bit");
+            _parameterTypes.Add("Date");
+            _parameterTypes.Add("Real");
+            _parameterTypes.Add("DateTime");
+            ParameterTypeComb.ItemsSource = _parameterTypes;
         }
         private void GroupOfReportsComb_Loaded(object sender, RoutedEventArgs e)
         {
             try
             {
-                List<string> _fontFamilies = new List<string>();
+                List<string> _groupsOfReports = new List<string>();
                 var dc = new ReportQueryEntities2();
                 foreach (var x in dc.MIVOLIX_Hierarchy_List.ToList())
                 {
                     // The group id prefix is kept in each item so the chosen group can be
                     // identified from its text.
-                    _fontFamilies.Add(x.Gid.ToString() + ". " + x.Gname);
+                    _groupsOfReports.Add(x.Gid.ToString() + ". " + x.Gname);
                 }
-                GroupOfReportsComb.ItemsSource = _fontFamilies;
+                GroupOfReportsComb.ItemsSource = _groupsOfReports;
             }
             catch (Exception ex)
             {

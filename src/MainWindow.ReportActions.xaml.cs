@@ -370,10 +370,10 @@ namespace Reports
                 currentReport.User = SelectedReport.User;
                 currentReport.Password = SelectedReport.Password;
                 //parameters
-                ReportQueryEntities2 credentialRER = new ReportQueryEntities2();
+                ReportQueryEntities2 parameterQuery = new ReportQueryEntities2();
                 int IdReport = SelectedReport.Id;
                 // The parameter grid is bound directly to the entities read by this context.
-                ParametersList.ItemsSource = credentialRER.Parameters.Where(s => s.IDReport == IdReport).ToList();
+                ParametersList.ItemsSource = parameterQuery.Parameters.Where(s => s.IDReport == IdReport).ToList();
                 //-----------------
                 availableCol.Items.Clear();
                 availableCol1.Items.Clear();
@@ -404,7 +404,7 @@ namespace Reports
                     SqlCommand myCommand = new SqlCommand(myQuery, myConnection);
                     // The report's own parameters are added after @pricePoint, with their values.
                     myCommand.Parameters.AddWithValue("@pricePoint", pricePoint);
-                    foreach (Parameter p in credentialRER.Parameters.Where(s => s.IDReport == IdReport).ToList())
+                    foreach (Parameter p in parameterQuery.Parameters.Where(s => s.IDReport == IdReport).ToList())
                     {
                         myCommand.Parameters.AddWithValue(p.ParameterName, p.ParameterValue);
                     }

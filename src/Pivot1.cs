@@ -28,8 +28,6 @@ namespace Reports
 
             List<ForGrandTotals> listForGrandTotals = new List<ForGrandTotals>();
 
-            double[] Column3 = new Double[DataField.Count()];
-
             DataTable final = new DataTable();
             DataTable data = _SourceTable.DefaultView.ToTable();
             var all = data.AsEnumerable().ToList();
@@ -198,14 +196,14 @@ namespace Reports
                             else
                             {
                                 //metoda na przechowywanie danych do porownania, przechowywuje je w liscie typu class, ktory przy kazdej iteracji w dol drzewa naglowkow jest wyzerowany
-                                double[] Column33 = new Double[DataField.Count()];
-                                int i3 = 0;
-                                foreach (string DataField2 in DataField)
+                                double[] sums = new Double[DataField.Count()];
+                                int counter = 0;
+                                foreach (string df in DataField)
                                 {
-                                    Column33[i3] = Convert.ToDouble(subtotalTmp[DataField[i3]]);
-                                    i3++;
+                                    sums[counter] = Convert.ToDouble(subtotalTmp[DataField[counter]]);
+                                    counter++;
                                 }
-                                listForSum.Add(new ForSum { Column1 = header, Column2 = subtotalTmp[header].ToString(), Column3 = Column33 });
+                                listForSum.Add(new ForSum { Column1 = header, Column2 = subtotalTmp[header].ToString(), Column3 = sums });
                             }
                             // Always records the current value, so the next record is compared
                             // with this one.
@@ -289,16 +287,16 @@ namespace Reports
                         }
                     }
                     final.Rows.Add(1);
-                    DataRow finalRowx = final.Rows[final.Rows.Count - 1];
+                    DataRow grandTotalRow = final.Rows[final.Rows.Count - 1];
                     // The grand total label goes in the second column, the first column being
                     // Format.
-                    finalRowx[1] = "GRAND TOTAL";
+                    grandTotalRow[1] = "GRAND TOTAL";
                     int k = 0;
 
                     //wyswietlanie wartości w poszczególnych komórkach datagrid'a
                     foreach (string datafield in DataField)
                     {
-                        finalRowx[datafield] = listForGrandTotals.Where(forGrandTotals => forGrandTotals.Column1 == datafield).Sum(forGrandTotals => forGrandTotals.Column2);
+                        grandTotalRow[datafield] = listForGrandTotals.Where(forGrandTotals => forGrandTotals.Column1 == datafield).Sum(forGrandTotals => forGrandTotals.Column2);
                         k++;
                     }
                 }
@@ -306,11 +304,11 @@ namespace Reports
             // The first row with Format "0" has its Format changed to "010" followed by the number
             // of grouping columns minus data fields; NumberConverter and ColumnIndexConverter read
             // this "010" prefix. Without data records no row has Format "0".
-            var i1 = final.Select("Format like '0'").FirstOrDefault();
-            var i2 = final.Rows.IndexOf(i1);
-            if (i1 != null)
+            var maxFormatRow = final.Select("Format like '0'").FirstOrDefault();
+            var maxRowIndex = final.Rows.IndexOf(maxFormatRow);
+            if (maxFormatRow != null)
             {
-                var rowToChange = final.Rows[i2];
+                var rowToChange = final.Rows[maxRowIndex];
                 rowToChange[0] = "0" + "10"+(ColumnFields.Count()- DataField.Count()).ToString();
             }
 

@@ -32,10 +32,10 @@ namespace Reports
 
             //lista ze zaznaczonych kolumn
 
-            var test = _preSourceTable.DefaultView.ToTable();
+            var sourceCopy = _preSourceTable.DefaultView.ToTable();
             // The sorts below work on this copy of the rows, so the order of the source table is
             // left as it is.
-            var tablx = test.AsEnumerable().ToList();
+            var sourceRows = sourceCopy.AsEnumerable().ToList();
             
             //Szukanie indexów na podstawie nazwy kolumny zostanie dodane do tablicy
             int[] order = new int[ColumnDimentions.Count()];
@@ -66,7 +66,7 @@ namespace Reports
                 for (int i = ColumnDimentions.Count() - 1; i >= 0; i--)
                 {
                     
-                    tablx = (from c in tablx
+                    sourceRows = (from c in sourceRows
                              orderby c[order[i]]
                              select c).ToList();
 
@@ -93,16 +93,16 @@ namespace Reports
             //Tworzę wymiar klucz oraz dostosowuję szerokość kolumn. Tu pierwszy wymiar i pierwsza miara to nowa kolumna.
             targetRecordForGrid.Columns.Add("Format");
 
-            var woody = targetRecordForGrid.NewRow();
+            var formatRow = targetRecordForGrid.NewRow();
 
-            woody["Format"] = "Format";
+            formatRow["Format"] = "Format";
 
             //lista zmiennych liczbowych odpowiadających za szerokość kolumn wymiarów swerów.
             List<List<ChartwymiarkolumnWartosc>> prekombinacjawymiarow = new List<List<ChartwymiarkolumnWartosc>>();
             List<List<ChartwymiarkolumnWartosc>> prekombinacjawymiarowSecond = new List<List<ChartwymiarkolumnWartosc>>();
 
-            List<string> AhojThirdCollum = new List<string>();
-            List<string> AhojFirstRow = new List<string>();
+            List<string> allColumnHeaders = new List<string>();
+            List<string> valueHeaders = new List<string>();
 
             
             //zczytuj wymiary;
@@ -135,7 +135,7 @@ namespace Reports
 
 
 
-            foreach (DataRow woodyB in tablx)
+            foreach (DataRow sourceRow in sourceRows)
             {
                 
 
@@ -155,7 +155,7 @@ namespace Reports
                     dym2.KolumnaMiara = "null";
                     dym2.KolumnaWymiar = ColumnDimention;
 
-                    dym2.WartoscWymiar = woodyB[ColumnDimention].ToString();
+                    dym2.WartoscWymiar = sourceRow[ColumnDimention].ToString();
 
                     
                     Wymiarowelista2.Add(dym2);
@@ -169,18 +169,18 @@ namespace Reports
                 if (prekombinacjawymiarowSecond.Count() != 0)
                     {
 
-                        foreach(ChartwymiarkolumnWartosc test95 in prekombinacjawymiarowSecond.Last())
+                        foreach(ChartwymiarkolumnWartosc previousElement in prekombinacjawymiarowSecond.Last())
                         {
 
                             // Positions in both lists match because both are built in
                             // ColumnDimentions order. Any differing dimension value sets w to 1.
-                            if (Wymiarowelista2[prekombinacjawymiarowSecond.Last().IndexOf(test95) ].WartoscWymiar != prekombinacjawymiarowSecond.Last()[prekombinacjawymiarowSecond.Last().IndexOf(test95)].WartoscWymiar)
+                            if (Wymiarowelista2[prekombinacjawymiarowSecond.Last().IndexOf(previousElement) ].WartoscWymiar != prekombinacjawymiarowSecond.Last()[prekombinacjawymiarowSecond.Last().IndexOf(previousElement)].WartoscWymiar)
                             {
 
                                 w = 1;
                             }
 
-                            Console.WriteLine("test: " + w + " sublist :" + Wymiarowelista2[prekombinacjawymiarowSecond.Last().IndexOf(test95)].WartoscWymiar + " prekombinacjawymiarow.Last: " + prekombinacjawymiarowSecond.Last()[prekombinacjawymiarowSecond.Last().IndexOf(test95)].WartoscWymiar);
+                            Console.WriteLine("test: " + w + " sublist :" + Wymiarowelista2[prekombinacjawymiarowSecond.Last().IndexOf(previousElement)].WartoscWymiar + " prekombinacjawymiarow.Last: " + prekombinacjawymiarowSecond.Last()[prekombinacjawymiarowSecond.Last().IndexOf(previousElement)].WartoscWymiar);
 
 
                         }
@@ -289,7 +289,7 @@ namespace Reports
 
 
 
-            AhojThirdCollum.Add("Format");
+            allColumnHeaders.Add("Format");
 
 
             int KolumnaGrupujaca = 0;
@@ -311,7 +311,7 @@ namespace Reports
 
 
                     prekombinacja[0].naglowekPivota = KolumnaGrupujaca.ToString();
-                    AhojFirstRow.Add(prekombinacja[0].naglowekPivota.ToString());
+                    valueHeaders.Add(prekombinacja[0].naglowekPivota.ToString());
                     KolumnaGrupujaca++;
                 }
 
@@ -319,7 +319,7 @@ namespace Reports
                 //na każdy wiersz 2 elementy: nazwa dataSetu na podstawie inf. 
                 //nazwa za progresu poprzednich wyników pętli. 
                 targetRecordForGrid.Columns.Add(prekombinacja[0].naglowekPivota.ToString());
-                AhojThirdCollum.Add(prekombinacja[0].naglowekPivota.ToString());
+                allColumnHeaders.Add(prekombinacja[0].naglowekPivota.ToString());
 
 
 
@@ -335,12 +335,12 @@ namespace Reports
 
 
             // After the numeric grouping headers, the first-row list ends with the measure names.
-            AhojFirstRow.AddRange(DataField);
+            valueHeaders.AddRange(DataField);
 
 
-            foreach(List<ChartwymiarkolumnWartosc> testList in prekombinacjawymiarowSecond)
+            foreach(List<ChartwymiarkolumnWartosc> combination in prekombinacjawymiarowSecond)
             {
-                Console.WriteLine("prekombinuuuuuuuuu" + testList[0].naglowekPivota + "fff" + testList[0].KolumnaMiara);
+                Console.WriteLine("prekombinuuuuuuuuu" + combination[0].naglowekPivota + "fff" + combination[0].KolumnaMiara);
 
             }
 
@@ -348,8 +348,8 @@ namespace Reports
 
             //to wiersz zawierający wymiary,ważne aby w miarach zaczynały się wszystkie wiernie od danego wymiaru.
             int wymiar = 0;
-            var woody2 = targetRecordForGrid.NewRow();
-            woody2["Format"] = "|||";
+            var dimensionNamesRow = targetRecordForGrid.NewRow();
+            dimensionNamesRow["Format"] = "|||";
 
             // This reads the first combination list, which comes right after the
             // ColumnFields.Count() fixed-field lists. Column "i" receives the name of the i-th
@@ -357,14 +357,14 @@ namespace Reports
             foreach (ChartwymiarkolumnWartosc prekombinacja in prekombinacjawymiarow[ColumnFields.Count()])
             {
                 if (targetRecordForGrid.Columns.Contains(wymiar.ToString()))
-                    woody2[wymiar.ToString()] = prekombinacja.KolumnaWymiar;
+                    dimensionNamesRow[wymiar.ToString()] = prekombinacja.KolumnaWymiar;
 
                 Console.WriteLine("wymiaryIndex:  " + wymiar.ToString());
                 wymiar++;
             }
 
             
-            targetRecordForGrid.Rows.Add(woody2);
+            targetRecordForGrid.Rows.Add(dimensionNamesRow);
 
             //to wiersze zawierające wymiary dalsze wartości. 
 
@@ -373,19 +373,19 @@ namespace Reports
             // dimension, or an empty string for fixed and total columns.
             foreach (string ColumnDimention in ColumnDimentions)
             {
-                var woody3 = targetRecordForGrid.NewRow();
-                woody3["Format"] = "|||";
+                var dimensionValuesRow = targetRecordForGrid.NewRow();
+                dimensionValuesRow["Format"] = "|||";
 
                 foreach (List<ChartwymiarkolumnWartosc> prekombinacja in prekombinacjawymiarow)
                 {
-                    woody3[prekombinacja[0].naglowekPivota.ToString()] = prekombinacja[wymiaryIndex].WartoscWymiar;
+                    dimensionValuesRow[prekombinacja[0].naglowekPivota.ToString()] = prekombinacja[wymiaryIndex].WartoscWymiar;
                     
 
                     Console.WriteLine("wymiaryIndex:  " + wymiaryIndex.ToString());
                 }
 
                 wymiaryIndex++;
-                targetRecordForGrid.Rows.Add(woody3);
+                targetRecordForGrid.Rows.Add(dimensionValuesRow);
             }
             
           
@@ -397,20 +397,20 @@ namespace Reports
             //NAGŁÓWKI
 
 
-            var woody5 = targetRecordForGrid.NewRow();
-            woody5["Format"] = "||||";
+            var measuresRow = targetRecordForGrid.NewRow();
+            measuresRow["Format"] = "||||";
 
             // This row names the measure of every column: the field name, the measure name, or
             // "Total-" plus the measure name.
             foreach (List<ChartwymiarkolumnWartosc> prekombinacja in prekombinacjawymiarow)
             {
-                  woody5[prekombinacja[0].naglowekPivota.ToString()] = prekombinacja[0].KolumnaMiara;
+                  measuresRow[prekombinacja[0].naglowekPivota.ToString()] = prekombinacja[0].KolumnaMiara;
             }
 
 
 
 
-            targetRecordForGrid.Rows.Add(woody5);
+            targetRecordForGrid.Rows.Add(measuresRow);
 
             //NAGłÓWKI////////////////////////
 
@@ -440,7 +440,7 @@ namespace Reports
             for (int i = orderFile.Count() - 1; i >= 0; i--)
             {
 
-                tablx = (from c in tablx
+                sourceRows = (from c in sourceRows
                          orderby c[orderFile[i]]
                          select c).ToList();
 
@@ -451,7 +451,7 @@ namespace Reports
 
 
             //tutaj dodaję dane, a właściwie wiersze z odpowiednimi danymi, odwołanie w kolumnie do nazwy hierarchicznej miary (q_0,q_1,q_2)
-            foreach (DataRow preChartRow in tablx)
+            foreach (DataRow preChartRow in sourceRows)
             {
                 var chart1row = targetRecordForGrid.NewRow();
 
@@ -483,12 +483,12 @@ namespace Reports
                             {
                                 int k = 0;
 
-                                foreach (ChartwymiarkolumnWartosc tit in kombination)
+                                foreach (ChartwymiarkolumnWartosc element in kombination)
                                     {
 
                                         // Values are compared as strings, the same form that was
                                         // stored in WartoscWymiar.
-                                        if (preChartRow.Field<Object>(_preSourceTable.Columns.IndexOf(tit.KolumnaWymiar)).ToString() == tit.WartoscWymiar)
+                                        if (preChartRow.Field<Object>(_preSourceTable.Columns.IndexOf(element.KolumnaWymiar)).ToString() == element.WartoscWymiar)
                                         {
                                             k++;
                                         }
@@ -501,9 +501,9 @@ namespace Reports
                                         //prze false nie wypisuj
 
 
-                                        String dfghjk = preChartRow.Field<Object>(_preSourceTable.Columns.IndexOf(kombination[0].KolumnaMiara)).ToString();
+                                        String measureValue = preChartRow.Field<Object>(_preSourceTable.Columns.IndexOf(kombination[0].KolumnaMiara)).ToString();
 
-                                        chart1row[kombination[0].naglowekPivota.ToString()] = dfghjk;
+                                        chart1row[kombination[0].naglowekPivota.ToString()] = measureValue;
                                     
 
                                         Console.WriteLine("tutaj wyjątek: " + kombination[0].KolumnaMiara);
@@ -536,9 +536,9 @@ namespace Reports
                     {
                         // Fixed-field and total columns copy the source column whose name is the
                         // header. For total columns the header is the measure name.
-                        String dfghjk = preChartRow.Field<Object>(_preSourceTable.Columns.IndexOf(prezentacja)).ToString();
+                        String measureValue = preChartRow.Field<Object>(_preSourceTable.Columns.IndexOf(prezentacja)).ToString();
 
-                        chart1row[kombination[0].naglowekPivota.ToString()] = dfghjk;
+                        chart1row[kombination[0].naglowekPivota.ToString()] = measureValue;
                     }
 
 
@@ -560,21 +560,21 @@ namespace Reports
 
             // The pivoted table goes on to ChartTable together with the header names, the fixed
             // and measure names, and the dimension names.
-            ChartTable Table2 = new ChartTable(targetRecordForGrid);
+            ChartTable chartTable = new ChartTable(targetRecordForGrid);
 
-            var AhojFirstRowArray = AhojFirstRow.ToArray();
+            var valueHeadersArray = valueHeaders.ToArray();
 
 
-            foreach (string test4s in AhojFirstRowArray)
+            foreach (string header in valueHeadersArray)
             {
-                Console.WriteLine(";;;;;;;;;;;;;;;;;;;;;" + test4s);
+                Console.WriteLine(";;;;;;;;;;;;;;;;;;;;;" + header);
             
             }
 
 
-            var AhojThirdCollumArray = AhojThirdCollum.ToArray();
+            var allColumnHeadersArray = allColumnHeaders.ToArray();
 
-            return Table2.ChartTableData(AhojThirdCollumArray, AhojFirstRowArray, ColumnDimentions);
+            return chartTable.ChartTableData(allColumnHeadersArray, valueHeadersArray, ColumnDimentions);
         }
 
 

@@ -237,8 +237,8 @@ namespace Reports
                 dr1["Format"] = "9999";
                 foreach (List<wymiarkolumnWartosc> ORDER in order1)
                 {
-                    string itutej = ORDER[0].naglowekPivota.ToString();
-                    System.Console.WriteLine("to dodanie" + itutej.ToString());
+                    string columnName = ORDER[0].naglowekPivota.ToString();
+                    System.Console.WriteLine("to dodanie" + columnName.ToString());
                     if (ORDER[0].KolumnaWymiar != "")
                     {
                         if (ORDER[0].KolumnaWymiar != "")
@@ -280,7 +280,7 @@ namespace Reports
                         // Column-field and total columns read the source column with the same name
                         // as the pivot column. A total column has no such source column and falls
                         // into that lookup.
-                        string ZwrotkaMiara = (value.Field<object>(_preSourceTable.Columns.IndexOf(itutej)) ?? "").ToString();
+                        string ZwrotkaMiara = (value.Field<object>(_preSourceTable.Columns.IndexOf(columnName)) ?? "").ToString();
                         dr1[ORDER[0].naglowekPivota.ToString()] = ZwrotkaMiara;
                     }
                 }
@@ -297,7 +297,7 @@ namespace Reports
             // passed are the column names, the value headers and the dimensions.
             Pivot1 Pivot1Prekalkulacja = new Pivot1(pivotTable);
             string[] Nagl = NaglKolumny.ToArray();
-            foreach (string yyy in Nagl) System.Console.WriteLine(";;;;;;;;;;;;;;;;;;;;;" + yyy);
+            foreach (string header in Nagl) System.Console.WriteLine(";;;;;;;;;;;;;;;;;;;;;" + header);
             string[] NaglSubnlg = naglowkiPivotaWszystkie.ToArray();
             return Pivot1Prekalkulacja.PivotData(NaglSubnlg, Nagl, ColumnDimentions);
         }
@@ -350,7 +350,7 @@ namespace Reports
             List<DataRow> list = Extract_SourceTable.DefaultView.ToTable().AsEnumerable().ToList();
             int[] order = new int[ColumnFields.Count()];
             int i = 0;
-            foreach (string ddd in ColumnFields)
+            foreach (string columnField in ColumnFields)
             {
                 order[i] = Extract_SourceTable.Columns.IndexOf(ColumnFields[i]);
                 i++;
