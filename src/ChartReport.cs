@@ -293,7 +293,7 @@ namespace Reports
                 DataRow result = NewSource.Rows[row_index];
                 // Only the first "0" row gets the marker "010" followed by the number of grouping
                 // columns minus data fields, e.g. 3 columns and 1 data field give "0102".
-                result[0] = "0" + ((10).ToString()) + (ColumnFields.Count() - DataField.Count()).ToString();
+                result[0] = "0" + "10" + (ColumnFields.Count() - DataField.Count()).ToString();
             }
 
             return NewSource;

@@ -270,7 +270,7 @@ namespace Reports
             int maxRowIndex = (_ReportTable.Rows.IndexOf(maxFormatRow));
             // Marks the first Format "0" row. Example: with 5 column fields and 2 data fields the
             // value is "0" + "10" + "3" = "0103".
-            if (maxFormatRow != null) _ReportTable.Rows[maxRowIndex][0] = ("0" + 10.ToString() + (ColumnFields.Count() - DataField.Count()).ToString());
+            if (maxFormatRow != null) _ReportTable.Rows[maxRowIndex][0] = ("0" + "10" + (ColumnFields.Count() - DataField.Count()).ToString());
             List<DataRow> _SourceListRow_arranged = _ReportTable.DefaultView.ToTable().AsEnumerable().ToList();
             foreach (DataRow _SourceRow in _SourceListRow_arranged)
             {

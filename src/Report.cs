@@ -262,7 +262,7 @@ namespace Reports
                 int maxRowIndex = (ReportTable.Rows.IndexOf(maxFormatRow));
                 // Overwrites the Format of the first "0" row. Example: 4 column fields and 1 data
                 // field give "0" + "10" + "3" = "0103".
-                if (maxFormatRow != null) ReportTable.Rows[maxRowIndex][0] = ("0" + 10.ToString() + (ColumnFields.Count() - DataField.Count()).ToString());
+                if (maxFormatRow != null) ReportTable.Rows[maxRowIndex][0] = ("0" + "10" + (ColumnFields.Count() - DataField.Count()).ToString());
                 return ReportTable;
 
         }
