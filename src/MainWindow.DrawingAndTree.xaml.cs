@@ -232,7 +232,7 @@ namespace Reports
             dialog.FileName = "export.xls";
             if (dialog.ShowDialog() == true)
             {
-                ToGetReport(dglista, dialog.FileName);
+                ExportToFile(dglista, dialog.FileName);
                 MessageBox.Show("Successfully exported.");
             }
         }
@@ -256,7 +256,7 @@ namespace Reports
 
 
 
-        private void ToGetReport(DataGrid dgv, string filename)
+        private void ExportToFile(DataGrid dgv, string filename)
             {
                 string stOutput = "";
                 // Export titles:
@@ -265,7 +265,7 @@ namespace Reports
                 // Column 0 is skipped in both the headers and the rows. Grid column k is read from
                 // ItemArray[k], so grid columns must be in the same order as the row's columns.
                 for (int j = 1; j < dgv.Columns.Count; j++)
-                    sHeaders = sHeaders.ToString() + Convert.ToString(dgv.Columns[j].Header) + "\t";
+                    sHeaders = sHeaders + Convert.ToString(dgv.Columns[j].Header) + "\t";
                 stOutput = stOutput + sHeaders + "\r\n";
                 // Export data.
                 foreach (System.Data.DataRowView dr in dgv.Items)
@@ -275,7 +275,7 @@ namespace Reports
                     {
                         // A null cell holds DBNull, whose ToString gives an empty string. Every
                         // line ends with a trailing tab.
-                        stLine = stLine.ToString() + dr.Row.ItemArray[k].ToString() + "\t";
+                        stLine = stLine + dr.Row.ItemArray[k].ToString() + "\t";
                     }
                     stOutput = stOutput + stLine + "\r\n";
                 }
